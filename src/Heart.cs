@@ -1,0 +1,18 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class Heart : MonoBehaviour
+{
+    [SerializeField]
+    private ParticleSystem particle;
+
+    /// <summary>
+    /// Each heart tap emits 12 particles at the heart's position.
+    /// </summary>
+    public void GetHeart() {
+        HomeManager.Instance.GetHeart();
+        Sound.instance.HEART_SE();
+        particle.transform.setPositionXY(transform.position);
+        particle.Emit(12);
+    }
+}
