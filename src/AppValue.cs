@@ -64,21 +64,34 @@ public class AppValue : MonoBehaviour
 	public int SHOW_HEAT_TIME = 300; //ハート表示時間
 	public int SHOW_GUST_TIME = 300; //コイン表示時間
 
+	/// <summary>
+	/// パズルピースの色番号。0は色なしのピース。
+	/// 混色は二色の和（PazzlePallet.OnMixColorが重なったピースのcolorNumを足す）。
+	/// </summary>
+	public enum Color {
+		RED = 1,
+		BLUE = 2,
+		YELLOW = 4,
+		VIOLET = RED + BLUE,
+		ORANGE = RED + YELLOW,
+		GREEN = BLUE + YELLOW
+	}
+
 	[SerializeField]
 	[Header("パズルピース色")]
-	public Color BLUE;
-	public Color YELLOW;
-	public Color RED;
-	public Color ORANGE;
-	public Color STAR_ORANGE;
-	public Color GREEN;
-	public Color STAR_GREEN;
-	public Color VIOLET;
-	public Color STAR_VIOLET;
+	public UnityEngine.Color BLUE;
+	public UnityEngine.Color YELLOW;
+	public UnityEngine.Color RED;
+	public UnityEngine.Color ORANGE;
+	public UnityEngine.Color STAR_ORANGE;
+	public UnityEngine.Color GREEN;
+	public UnityEngine.Color STAR_GREEN;
+	public UnityEngine.Color VIOLET;
+	public UnityEngine.Color STAR_VIOLET;
 
 	[SerializeField]
 	[Header("パズル背景色")]
-	public Color[] STAGE_BACK;
+	public UnityEngine.Color[] STAGE_BACK;
 
 	public string MAKEOVER_MOVE
 	{

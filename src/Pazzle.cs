@@ -670,6 +670,27 @@ public class Pazzle : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// Clear bonus challenge: after the rewarded movie, GetPazzleBonusRetry decides whether the
+    /// level's clear coins are paid once more.
+    /// </summary>
+    public void OnClearBonus() {
+        pazzleUI.HideClearBonusUI();
+        if (MovieAds.Instance.IsReadyMovie("clearBonus")) {
+            MovieAds.Instance.ShowMovie("clearBonus", OnClearBonusMovie, null);
+        }
+    }
+
+    private void OnClearBonusMovie() {
+        if (AppValue.Instance.GetPazzleBonusRetry(selectLv)) {
+            AppManager.Instance.AddCoin(AppValue.Instance.GetPazzleClearCoin(selectLv));
+            AppManager.Instance.UpdateCoinsEffect();
+            GameManager.Instance.common.showBonusDoubleDialog();
+        } else {
+            GameManager.Instance.common.showBonusRetryDialog();
+        }
+    }
+
     public bool ConfirmNextStage() {
         if (spArray[selectCourse].confirmLastStage(selectLv, selectStage)) {
             // There is never an automatic move past level 2.

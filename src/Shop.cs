@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// ショップページ。
+/// </summary>
+public class Shop : MonoBehaviour
+{
+}
