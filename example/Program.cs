@@ -1,6 +1,5 @@
 // The host's program: boots the Game scene and runs typed commands, one a line (see Game.Run).
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -22,15 +21,25 @@ public static class Program
             }
             else { Console.Error.WriteLine("usage: Example [--data DIR] [--screen WxH]"); return 2; }
         }
-        Console.Write(Game.Start(data, w, h));
-        string line;
-        while (!Game.Quitted && (line = Console.ReadLine()) != null)
+        try
         {
-            if (Console.IsInputRedirected && line.Trim() != "") Console.WriteLine("> " + line);
-            Console.Write(Game.Run(line));
+            Console.Write(Game.Start(data, w, h));
+            string line;
+            while (!Game.Quitted && (line = Console.ReadLine()) != null)
+            {
+                if (Console.IsInputRedirected && line.Trim() != "") Console.WriteLine("> " + line);
+                Console.Write(Game.Run(line));
+            }
+            if (!Game.Quitted) Console.Write(Game.Run("quit"));
+            return 0;
         }
-        if (!Game.Quitted) Console.Write(Game.Run("quit"));
-        return 0;
+        catch (Exception e)
+        {
+            // what the game printed up to the fault, then the fault
+            Console.Write(Game.Take());
+            Console.Error.WriteLine(e);
+            return 1;
+        }
     }
 }
 
@@ -85,7 +94,7 @@ public static class Game
     }
 
     /// <summary>What was printed since the last call, with runs of the same line folded into one.</summary>
-    static string Take()
+    public static string Take()
     {
         var lines = buf.ToString().Split('\n');
         buf.GetStringBuilder().Clear();

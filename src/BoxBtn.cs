@@ -25,7 +25,7 @@ public class BoxBtn : MonoBehaviour
     {
         StopTween();
         boxSP.spriteName = closeSpriteName;
-        boxSP.transform.setScaleXY(1f);
+        boxSP.transform.setScaleXYZ(1f);
         itemSP.gameObject.SetActive(false);
     }
 
@@ -37,7 +37,7 @@ public class BoxBtn : MonoBehaviour
         MakeOver.Instance.AddItem(itemID);
         boxSP.transform.DOScale(1.2f, 0.15f).SetEase(Ease.OutBack).OnComplete(() => {
             boxSP.spriteName = openSpriteName;
-            boxSP.transform.setScaleXY(1f);
+            boxSP.transform.setScaleXYZ(1f);
             itemSP.spriteName = AppValue.Instance.GetItemSpriteName(itemID);
             itemSP.transform.setScaleXY(0.15f);
             itemSP.gameObject.SetActive(true);

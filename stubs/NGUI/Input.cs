@@ -212,6 +212,8 @@ public class UICenterOnChild : MonoBehaviour
         }
     }
 
+    void OnEnable() { Recenter(); }
+
     /// <summary>Centres the active child nearest the middle of the view.</summary>
     public void Recenter()
     {
