@@ -165,6 +165,8 @@ public static class Areas
         pz.selectCourse = -1;
         // sceneLoaded also fires for the Game scene itself (build index 0), which must not be taken for a stage
         pz.playStage = -1;
+        // the movie offered after "next" on normal and hard stages (PrevMovie / NextMovie dialogs)
+        pz.nextAdsFlag = true;
         return pz;
     }
 
@@ -183,7 +185,6 @@ public static class Areas
         var lvs = new GameObject[3];
         var counts = new UILabel[3];
         var locks = new GameObject[3];
-        locks[0] = Obj("Lock0", levels.transform, active: false);
         for (int lv = 0; lv < 3; lv++)
         {
             var lvPage = lvs[lv] = Obj(lv.ToString(), levels.transform, lv * 700);
@@ -199,7 +200,9 @@ public static class Areas
                 var f = typeof(StageButton).GetField("level", BindingFlags.Instance | BindingFlags.NonPublic);
                 f.SetValue(btns[lv][i], Enum.Parse(f.FieldType, names[lv].ToLower()));
             }
-            if (lv > 0) locks[lv] = Btn("Lock" + names[lv], lvPage.transform, Pz(), "ConfirmAnLock" + names[lv] + "Lv", 0, 0, "LOCK").gameObject;
+            // easy is never locked; its lock is a hidden placeholder on its page, so the pages stay children 0, 1, 2 of Levels
+            if (lv == 0) locks[0] = Obj("Lock0", lvPage.transform, active: false);
+            else locks[lv] = Btn("Lock" + names[lv], lvPage.transform, Pz(), "ConfirmAnLock" + names[lv] + "Lv", 0, 0, "LOCK").gameObject;
         }
         Set(st, "stageLB", Label("StageLB", page.transform, "", 0, 560), "levelLB", Label("LevelLB", page.transform, "レベル", 0, 480),
             "clearLB", Label("ClearLB", page.transform, "クリア", 200, 480), "lvClearCountLB", counts,

@@ -1,0 +1,471 @@
+// The garden (Issue 6: boxes, make-over, rocks), stories (Issue 7) and challenges (Issue 8), played through the
+// example's Game scene with typed commands.
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+public class GardenTests : TestKit
+{
+    // ---------------- setup ----------------
+
+    /// <summary>A data folder where every tutorial is done and the player has `coins` coins; leaves the title.</summary>
+    void Ready(int coins)
+    {
+        Boot();
+        foreach (var k in new[] { "PAZZLE_TUTORIAL", "BOXOPEN_TUTORIAL", "MAKEOVER_TUTORIAL", "ROCK_TUTORIAL" }) PlayerPrefs.SetInt(k, 0);
+        PlayerPrefs.SetInt("PLAYER_COINS", coins);
+        PlayerPrefs.Save();
+        Reboot();
+    }
+
+    void Reboot()
+    {
+        Restart();
+        Run("tap Title");
+    }
+
+    /// <summary>Opens n single boxes and goes home. Seeded: the draws are items 2, 1, 4, 7, 6, 4, 3, 8, 1, 6.</summary>
+    void OpenBoxes(int n)
+    {
+        UnityEngine.Random.InitState(1);
+        Run("tap BoxOpen");
+        for (int i = 0; i < n; i++) Run("tap Select01", "wait 1");
+        Run("tap Box/Close", "tap Box/Close");
+    }
+
+    /// <summary>Plays course 1 easy 1 (two dominoes) through its how-to pages and the first-clear tutorial, then goes home.</summary>
+    void ClearFirstStage()
+    {
+        Run("tap Course1", "tap Easy1", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Close", "wait 2",
+            "touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3",
+            "tap Next", "tap Next", "tap Clear/Btns/Next", "wait 2", "tap Stage/Btns/Back", "tap Stage/Back");
+    }
+
+    /// <summary>Closes the make-over page with edits made (from the top menu) and answers the save dialog.</summary>
+    void LeaveGarden(bool save) { Run("tap MakeOver/Close", save ? "tap Save/Yes" : "tap Save/No"); }
+
+    string Look(string name) { return Run("look " + name); }
+    int Coins { get { return AppManager.Instance.Coins; } }
+    static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
+    ItemState[] Items { get { return Field<ItemState[]>(MakeOver.Instance, "itemStatus"); } }
+
+    // ---------------- Issue 6: boxes ----------------
+
+    [Fact]
+    public void OneBoxTakesItsPriceAndGivesAnItem()
+    {
+        Ready(1000);
+        UnityEngine.Random.InitState(1);
+        Run("tap BoxOpen", "tap Select01", "wait 1");
+        Assert.Equal(800, Coins);
+        var box = Look("Pages/Box");
+        Assert.Contains("Box/ItemSP: sprite top_plant2", box);
+        Assert.Contains("Select01/LB: \"もう1回      200\"", box);
+
+        Run("tap Box/Close", "tap Box/Close", "tap Build", "tap Menu/Put");
+        var list = Look("Put/Select");
+        Assert.Contains("Item2: [button] sprite top_plant2", list);
+        Assert.Contains("Item2/Count: \"1\"", list);
+        Assert.Contains("CompleteLB: \"コレクション 1/2\"", list);
+        Run("tap MakeOver/Close", "tap MakeOver/Close", "tap Story", "tap ItemTab");
+        var story = Look("ItemStory1");
+        Assert.Contains("Grid/Item2/Check", story);
+        Assert.DoesNotContain("Grid/Item1/Check", story);
+    }
+
+    [Fact]
+    public void TenBoxesGiveTenItemsEachShown()
+    {
+        Ready(3000);
+        Run("tap BoxOpen", "tap Select10", "wait 2");
+        var boxes = Look("Box10");
+        Assert.Equal(10, Count(boxes, "sprite box_open"));
+        Assert.Equal(10, Items.Sum(s => s.owned));
+        for (int id = 1; id < Items.Length; id++)
+            Assert.Equal(Items[id].owned, Count(boxes, "ItemSP: sprite " + AppValue.Instance.GetItemSpriteName(id) + "\n"));
+    }
+
+    [Fact]
+    public void BoxPageClosesBackToTheChoiceThenHomeAndReopensWithThePriceChecked()
+    {
+        Ready(300);
+        Run("tap BoxOpen", "tap Select01");
+        Assert.Contains("refused", Run("tap Box/Close"));     // not while the box opens
+        Assert.Equal(100, Coins);
+        Assert.Contains("Select01: [button, disabled]", Look("Pages/Box"));
+
+        Run("tap Box/Close");
+        var choice = Look("Pages/Box");
+        Assert.Contains("Select01/LB: \"1 BOX        200\"", choice);
+        Assert.Contains("Select10: [button]", choice);
+        Assert.DoesNotContain("Box10", choice);
+        Run("tap Box/Close");
+        Assert.Contains("no such object", Look("Pages/Box"));
+        Run("tap BoxOpen");
+        Assert.Contains("Select01: [button, disabled]", Look("Pages/Box"));
+        Assert.Contains("refused", Run("tap Select01"));
+        Assert.Equal(100, Coins);
+    }
+
+    // ---------------- Issue 6: make-over ----------------
+
+    [Fact]
+    public void PutAnItemLowersItsCountAndSavingKeepsIt()
+    {
+        Ready(1000);
+        OpenBoxes(2);
+        Run("tap Build", "tap Menu/Put", "tap Item1");
+        Assert.Contains("CountLB: \"1\"", Look("Put/Selected"));
+        Run("tap Place0/Btn");
+        Assert.Contains("CountLB: \"0\"", Look("Put/Selected"));
+        Assert.Contains("Place0/Btn/Item: sprite top_plant1", Look("Fields/0/Place0"));
+        Run("tap MakeOver/Close", "tap MakeOver/Close");
+        LeaveGarden(save: true);
+
+        Reboot();
+        Assert.Contains("Place0/Btn/Item: sprite top_plant1", Look("Fields/0/Place0"));
+        Run("tap Build", "tap Menu/Put");
+        Assert.Contains("Item1/Count: \"0\"", Look("Item1"));
+    }
+
+    [Fact]
+    public void LeavingWithoutSavingUndoesTheEdits()
+    {
+        Ready(1000);
+        OpenBoxes(2);
+        Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Btn", "tap MakeOver/Close", "tap MakeOver/Close");
+        LeaveGarden(save: false);
+        Assert.DoesNotContain("Place0/Btn/Item", Look("Fields/0/Place0"));
+        Run("tap Build", "tap Menu/Put");
+        Assert.Contains("Item1/Count: \"1\"", Look("Item1"));
+
+        Reboot();
+        Assert.DoesNotContain("Place0/Btn/Item", Look("Fields/0/Place0"));
+    }
+
+    [Fact]
+    public void MoveAnItemToAFreePlaceThenSwapTwo()
+    {
+        Ready(1000);
+        OpenBoxes(2);
+        Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Btn", "tap MakeOver/Close", "tap MakeOver/Close",
+            "tap Menu/Move", "tap Place0/Btn", "tap Place1/Btn");
+        var field = Look("Fields/0");
+        Assert.DoesNotContain("Place0/Btn/Item", field);
+        Assert.Contains("Place1/Btn/Item: sprite top_plant1", field);
+
+        Run("tap MakeOver/Close", "tap Menu/Put", "tap Item2", "tap Place0/Btn", "tap MakeOver/Close", "tap MakeOver/Close",
+            "tap Menu/Move", "tap Place0/Btn", "tap Place1/Btn");
+        field = Look("Fields/0");
+        Assert.Contains("Place0/Btn/Item: sprite top_plant1", field);
+        Assert.Contains("Place1/Btn/Item: sprite top_plant2", field);
+        Assert.Equal(new[] { 1, 2 }, Field<int[]>(MakeOver.Instance, "placeDatasCopy").Take(2));
+    }
+
+    [Fact]
+    public void PutAwayOneItemThenAllOnTheFieldShownOnly()
+    {
+        Ready(1200);
+        OpenBoxes(3);   // items 2, 1, 4
+        Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Btn", "tap MakeOver/Close", "tap Item2", "tap Place1/Btn",
+            "tap MakeOver/Close", "tap MakeOver/Close", "tap Menu/Clean", "tap Place0/Btn");
+        Assert.DoesNotContain("Place0/Btn/Item", Look("Fields/0/Place0"));
+        Assert.Equal(1, Field<ItemState[]>(MakeOver.Instance, "itemStatusCopy")[1].getRemain());
+        Run("tap MakeOver/Close");
+        LeaveGarden(save: true);
+
+        // the first barricade gone, the garden shows field 1
+        Run("tap Barricade0/Barricade", "tap Barricade/Yes", "wait 1");
+        Run("tap Build", "tap Menu/Put", "tap SweetsTab", "tap Item4", "tap Place3/Btn", "tap MakeOver/Close", "tap MakeOver/Close",
+            "tap Menu/Clean", "tap CleanAll", "wait 1");
+        var fields = Look("Fields");
+        Assert.DoesNotContain("Place3/Btn/Item", fields);
+        Assert.Contains("Place1/Btn/Item: sprite top_plant2", fields);
+    }
+
+    [Fact]
+    public void CopyAnItemForCoins()
+    {
+        Ready(1000);
+        OpenBoxes(1);   // item 2
+        Run("tap Build", "tap Menu/Copy", "tap Item2");
+        var dialog = Look("Contents/Copy");
+        Assert.Contains("ItemSP: sprite top_plant2", dialog);
+        Assert.Contains("200コイン消費して", dialog);
+        Run("tap Copy/Yes");
+        Assert.Equal(600, Coins);
+        Assert.Equal(2, Items[2].owned);
+        Assert.Contains("Item2/Count: \"2\"", Look("Item2"));
+        Assert.Contains("no such object", Look("Contents/Copy"));
+    }
+
+    [Fact]
+    public void CopyDialogRefusesYesWithTooFewCoins()
+    {
+        Ready(200);
+        OpenBoxes(1);   // item 2, no coins left
+        Run("tap Build", "tap Menu/Copy", "tap Item2");
+        Assert.Contains("Copy/Yes: [button, disabled]", Look("Contents/Copy"));
+        Assert.Contains("refused", Run("tap Copy/Yes"));
+        Run("tap Copy/No");
+        Assert.Equal(1, Items[2].owned);
+        Assert.Contains("no such object", Look("Contents/Copy"));
+    }
+
+    [Fact]
+    public void PutRefusesAnItemWithNoneLeftAndTheRocks()
+    {
+        Ready(200);
+        OpenBoxes(1);   // one item 2
+        Run("tap Build", "tap Menu/Put", "tap Item2", "tap Place0/Btn", "tap Place1/Btn");
+        Assert.DoesNotContain("Place1/Btn/Item", Look("Fields/0/Place1"));
+        Assert.Contains("CountLB: \"0\"", Look("Put/Selected"));
+        Assert.Equal(new[] { 2, 0 }, Field<int[]>(MakeOver.Instance, "placeDatasCopy").Take(2));
+        Assert.Contains("refused", Run("tap Rock0/Btn"));
+        Assert.Contains("no such object", Look("Contents/Rock"));
+    }
+
+    [Fact]
+    public void HelpTextFollowsTheMenuShown()
+    {
+        Ready(0);
+        Run("tap Build");
+        var menus = new[] { null, "Put", "Move", "Clean", "Copy" };
+        var texts = new[] { "庭を編集できます。", "庭におくアイテムを選びましょう。", "設置中のアイテムを移動させることができます。",
+            "設置中のアイテムをしまうことができます。", "複製したいアイテムを選択しましょう。" };
+        for (int i = 0; i < menus.Length; i++)
+        {
+            if (menus[i] != null) Run("tap Menu/" + menus[i]);
+            Run("tap HelpBtn");
+            Assert.Contains(texts[i], Look("MakeOver/Help"));
+            Assert.Contains("HelpBtn/LB: \"CLOSE ×\"", Look("HelpBtn"));
+            Run("tap HelpBtn");
+            Assert.Contains("no such object", Look("MakeOver/Help"));
+            if (menus[i] != null) Run("tap MakeOver/Close");
+        }
+        // a menu opened while the help shows hides it
+        Run("tap HelpBtn", "tap Menu/Put");
+        Assert.Contains("no such object", Look("MakeOver/Help"));
+    }
+
+    // ---------------- Issue 6: rocks ----------------
+
+    [Fact]
+    public void BreakARockForCoinsThePickPlaysAndThePlaceStaysFree()
+    {
+        Ready(1000);
+        Run("tap Rock0/Btn");
+        var dialog = Look("Contents/Rock");
+        Assert.Contains("Coin: [button]", dialog);
+        Assert.Contains("\"100コインでこわす\"", dialog);
+
+        var pick = Field<Transform>(Field<Rock>(MakeOver.Instance, "pick"), "pickTrans").gameObject;
+        bool shown = false;
+        Action spy = () => shown |= pick.activeInHierarchy;
+        Host.OnTweenUpdate += spy;
+        try { Run("tap Rock/Coin"); } finally { Host.OnTweenUpdate -= spy; }
+        Assert.True(shown, "the pick is not seen where the rock is broken");
+        Assert.False(pick.activeInHierarchy);
+        Assert.Equal(900, Coins);
+        Assert.Contains("Rock0/Btn: [button, disabled]", Look("Fields/0/Rock0"));
+        Assert.DoesNotContain("top_rock", Look("Fields/0/Rock0"));
+
+        Reboot();
+        Assert.Equal(0, Field<int[]>(MakeOver.Instance, "placeDatas")[2]);
+        Assert.DoesNotContain("top_rock", Look("Fields/0/Rock0"));
+        Assert.Contains("refused", Run("tap Rock0/Btn"));
+    }
+
+    [Fact]
+    public void BreakARockForAMovie()
+    {
+        Ready(0);
+        Run("tap Build", "tap Rock0/Btn", "tap Rock/Movie");
+        Assert.DoesNotContain("top_rock", Look("Fields/0/Rock0"));
+        Assert.Equal(0, Field<int[]>(MakeOver.Instance, "placeDatas")[2]);
+        Assert.Equal(0, Coins);
+    }
+
+    [Fact]
+    public void RockDialogTurnsOffWhatCannotBePaid()
+    {
+        Ready(99);
+        AdfurikunMovieRewardUtility.Enabled = false;
+        Advertisement.Enabled = false;
+        Run("tap Rock0/Btn");
+        var dialog = Look("Contents/Rock");
+        Assert.Contains("Coin: [button, disabled]", dialog);
+        Assert.Contains("Movie: [button, disabled]", dialog);
+        Assert.Contains("refused", Run("tap Rock/Coin"));
+        Assert.Contains("refused", Run("tap Rock/Movie"));
+        Run("tap Rock/Close");
+        Assert.Contains("top_rock", Look("Fields/0/Rock0"));
+        Assert.Equal(99, Coins);
+    }
+
+    [Fact]
+    public void AFailedMovieLeavesTheRock()
+    {
+        Ready(0);
+        AdfurikunMovieRewardUtility.FailNext = true;
+        Run("tap Rock0/Btn", "tap Rock/Movie", "wait 1");
+        Assert.Contains("top_rock", Look("Fields/0/Rock0"));
+        // the same through Unity Ads
+        AdfurikunMovieRewardUtility.Enabled = false;
+        Advertisement.FailNext = true;
+        Run("tap Rock0/Btn", "tap Rock/Movie", "wait 1");
+        Assert.Contains("top_rock", Look("Fields/0/Rock0"));
+        Assert.Equal(-1, Field<int[]>(MakeOver.Instance, "placeDatas")[2]);
+        Run("tap Rock0/Btn");
+        Assert.Contains("Movie: [button]", Look("Contents/Rock"));
+    }
+
+    // ---------------- Issue 7: stories ----------------
+
+    [Fact]
+    public void ACourseClearOpensItsStoryWhichIsReadLineByLineOnce()
+    {
+        Ready(0);
+        ClearFirstStage();
+        Assert.Contains("Story/Badge", Look("UI Root/Home/Menu"));
+        Reboot();   // still unread
+        Assert.Contains("Story/Badge", Look("UI Root/Home/Menu"));
+
+        Run("tap Story");
+        var page = Look("Pages/Story");
+        Assert.Contains("PazzleTab/Badge", page);
+        Assert.Contains("PazzleStory1/New", page);
+        Assert.Contains("PazzleStory1/Watch: [button]", page);
+        Assert.Contains("PazzleStory2/Watch: [button, disabled]", page);
+        Run("tap PazzleStory1/Watch");
+        var view = Look("StoryView");
+        Assert.Contains("TitleLB: \"はじめてのパズル\"", view);
+        Assert.Contains("SerifLB: \"クマくん、パズルが解けたよ！\"", view);
+        Run("tap View/Next");
+        Assert.Contains("SerifLB: \"すごいね、ハナちゃん。お庭の花もよろこんでるよ。\"", Look("StoryView"));
+        Run("tap View/Next");
+        Assert.Contains("SerifLB: \"つぎのパズルもがんばろうっと。\"", Look("StoryView"));
+        Run("tap View/Next");
+        Assert.DoesNotContain("View", Look("StoryView"));
+        page = Look("Pages/Story");
+        Assert.DoesNotContain("Badge", page);
+        Assert.DoesNotContain("PazzleStory1/New", page);
+        Assert.DoesNotContain("Story/Badge", Look("UI Root/Home/Menu"));
+
+        Reboot();
+        Assert.DoesNotContain("Story/Badge", Look("UI Root/Home/Menu"));
+        Run("tap Story");
+        Assert.DoesNotContain("PazzleStory1/New", Look("Pages/Story"));
+    }
+
+    [Fact]
+    public void AnItemStoryOpensOnlyWhenAllItsItemsAreOwned()
+    {
+        Ready(1000);
+        OpenBoxes(2);   // items 2 and 1; item 3 not yet
+        Assert.Contains("Story/Badge", Look("UI Root/Home/Menu"));
+        Run("tap Story");
+        Assert.Contains("ItemTab/Badge", Look("ItemTab"));
+        Run("tap ItemTab");
+        var list = Look("ItemSv");
+        Assert.Contains("ItemStory1/Watch: [button]", list);
+        Assert.Contains("ItemStory1/New", list);
+        Assert.Contains("ItemStory2/Watch: [button, disabled]", list);
+        Assert.DoesNotContain("ItemStory2/Grid/Item1/Check", list);
+
+        Run("tap ItemStory1/Watch");
+        Assert.Contains("TitleLB: \"小さな花だん\"", Look("StoryView"));
+        Run("tap View/Next", "tap View/Next");
+        Assert.DoesNotContain("View", Look("StoryView"));
+        Assert.DoesNotContain("Badge", Look("Pages/Story"));
+        Assert.DoesNotContain("Story/Badge", Look("UI Root/Home/Menu"));
+    }
+
+    [Fact]
+    public void TheHomeStoryBadgeStaysWhileEitherListHasAnUnreadStory()
+    {
+        Ready(1000);
+        OpenBoxes(2);
+        ClearFirstStage();
+        Run("tap Story", "tap PazzleStory1/Watch", "tap View/Next", "tap View/Next", "tap View/Next");
+        var page = Look("Pages/Story");
+        Assert.DoesNotContain("PazzleTab/Badge", page);
+        Assert.Contains("ItemTab/Badge", page);
+        Assert.Contains("Story/Badge", Look("UI Root/Home/Menu"));
+        Run("tap ItemTab", "tap ItemStory1/Watch", "tap View/Next", "tap View/Next");
+        Assert.DoesNotContain("Story/Badge", Look("UI Root/Home/Menu"));
+    }
+
+    // ---------------- Issue 8: challenges ----------------
+
+    [Fact]
+    public void AReachedChallengePaysItsRewardOnce()
+    {
+        Ready(1000);
+        Assert.DoesNotContain("Challenge/Badge", Look("UI Root/Home/Menu"));
+        OpenBoxes(2);   // two kinds of item
+        Assert.Contains("Challenge/Badge", Look("UI Root/Home/Menu"));
+        Run("tap Challenge");
+        var page = Look("Pages/Challenge");
+        Assert.Contains("Row4/Count: \"2/2\"", page);
+        Assert.Contains("Quest4: [button]", page);
+        int before = Coins;
+        Run("tap Quest4");
+        Assert.Contains("200コインを受け取りました！", Look("Contents/Quest"));
+        Run("tap Quest/OK");
+        Assert.Equal(before + 200, Coins);
+        Assert.Contains("Quest4: [button, disabled]", Look("Quest4"));
+        Assert.Contains("refused", Run("tap Quest4"));
+        Assert.DoesNotContain("Challenge/Badge", Look("UI Root/Home/Menu"));
+
+        Reboot();
+        Assert.Equal(before + 200, Coins);
+        Assert.DoesNotContain("Challenge/Badge", Look("UI Root/Home/Menu"));
+        Run("tap Challenge");
+        Assert.Contains("Quest4: [button, disabled]", Look("Quest4"));
+    }
+
+    [Fact]
+    public void AStageClearReachesTheClearAndCoinChallengesAndAHintRewardGivesHints()
+    {
+        Ready(0);
+        ClearFirstStage();
+        Run("tap Challenge");
+        var page = Look("Pages/Challenge");
+        Assert.Contains("Row1/Count: \"1/1\"", page);
+        Assert.Contains("Row5/Count: \"300/300\"", page);
+        Assert.Contains("Quest5: [button]", page);
+        Assert.Contains("Quest2: [button, disabled]", page);
+        int hints = AppManager.Instance.Hints;
+        Run("tap Quest5");
+        Assert.Contains("ヒントアイテム2個を", Look("Contents/Quest"));
+        Run("tap Quest/OK");
+        Assert.Equal(hints + 2, AppManager.Instance.Hints);
+    }
+
+    [Fact]
+    public void OnlyHintsPaidForOrWatchedCountAndTheMovieCountsToo()
+    {
+        Ready(0);
+        var lbs = Field<UILabel[]>(Quest.Instance, "questLBs");
+        Run("tap Course1", "tap Easy1", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Close", "wait 2",
+            "tap Btns/Hint");   // the free hint
+        Assert.Equal("0/1", lbs[1].text);
+        Run("tap Btns/Hint", "tap Hint/Yes", "wait 1");   // no hint items: a movie
+        Assert.Equal("1/1", lbs[1].text);
+        Assert.Equal("1/1", lbs[2].text);
+    }
+
+    [Fact]
+    public void TheItemChallengeCountsKindsNotCopies()
+    {
+        Ready(3000);
+        Run("tap BoxOpen", "tap Select10", "wait 2");
+        int kinds = Items.Count(s => s.owned > 0);
+        Assert.True(kinds < 10);
+        Assert.Equal(kinds, Field<int[]>(Quest.Instance, "counts")[(int)QuestType.Item]);
+    }
+}
