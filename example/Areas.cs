@@ -11,7 +11,7 @@
 //   make-over P/MakeOver (MakeOver): Close, HelpBtn, Menu/Put (おく), Menu/Move (いどう), Menu/Copy (ふやす), Menu/Clean (しまう),
 //     Clean/CleanAll; P/MakeOver/Put (Put) serves both the Put and the Copy menu, since MakeOver only keeps Put.selectItemBtns
 //     up to date: item buttons P/MakeOver/Put/Select/Plant/0/Item1, Plant/1/Item2, Sweets/0/Item3 ... Character/1/Item8
-//     (tabs Select/PlantTab, SweetsTab, OrnamentTab, CharacterTab; pages Select/PagePrev, PageNext); pick P/MakeOver/Pick
+//     (tabs Select/PlantTab, SweetsTab, OrnamentTab, CharacterTab; pages Select/PagePrev, PageNext); pick P/Pick
 //   places (PlaceObject, its button "Btn"): F/0/Place0, Place1, Rock0; F/0/1/Place3, Place4, PlaceObjBig (the big rock);
 //     F/0/2/Place6, Place7, Rock1 (field "1" and "2" move out of "0" as barricades go)
 //   challenge P/Challenge (Quest): Quest1..Quest5, Back; story P/Story (Story): PazzleTab, ItemTab, PazzleSv/PazzleStory1..2/Watch,
@@ -284,7 +284,7 @@ public static class Areas
             "pageLB", Label("PageLB", sel, "1", -20, -150), "maxPageLB", Label("MaxPageLB", sel, "/2", 20, -150),
             "completeLB", Label("CompleteLB", sel, "", 0, 280));
 
-        var pickGo = Obj("Pick", t);
+        var pickGo = Obj("Pick", parent);   // beside the pages: a rock is broken from home too
         var pick = Add<Rock>(pickGo, "pickTrans", Sprite("PickSP", pickGo.transform, "top_pick", active: false).transform);
 
         var itemStatus = new ItemState[ITEMS + 1];

@@ -293,7 +293,7 @@ public static class GameScene
         var hint = Plain(c, "Hint", common, "動画を見てヒントを使いますか？", "No");
         Button("Yes", hint.transform, pazzle, "OnPazzleHintMovie", 100, -150);
         Plain(c, "Credit", common, "クレジット");
-        Plain(c, "Bug", common, "不具合報告");
+        Button("Mail", Plain(c, "Bug", common, "不具合報告").transform, common, "showConfirmMailDialog", 100, -150);
         Plain(c, "Mail", common, "メールを送りますか？");
         Plain(c, "Term1", common, "利用規約");
         Plain(c, "Term2", common, "プライバシーポリシー");

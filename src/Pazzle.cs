@@ -61,6 +61,7 @@ public class Pazzle : MonoBehaviour {
 
 
     [SerializeField] private int clearBonusCount;
+    private int clearCoin;
     [SerializeField] private int nextStageAds;
 
 
@@ -588,6 +589,9 @@ public class Pazzle : MonoBehaviour {
     }
 
     public void OnRetryStage() {
+        // Play stops until the reloaded stage's cut-in ends, and PazzleStart starts the talk again.
+        playFlag = false;
+        CancelInvoke("ShowTalk");
         SceneManager.UnloadSceneAsync(playStage);
         OnStageLoad();
     }
@@ -641,7 +645,9 @@ public class Pazzle : MonoBehaviour {
             pazzleUI.SetActiveClearParticle(true);
             yield return new WaitForSeconds(1.5f);
             pazzleUI.SetActiveClearParticle(false);
-            pazzleUI.SetClearCoin(AppValue.Instance.GetPazzleClearCoin(selectLv));
+            // ConfirmNextStage below may move selectLv on to the next level, so the coins of the level played are kept.
+            clearCoin = AppValue.Instance.GetPazzleClearCoin(selectLv);
+            pazzleUI.SetClearCoin(clearCoin);
 
             // Counts down to the next clear bonus and refills to CLEAR_BONUS_COUNT when it hits
             // zero.
@@ -661,7 +667,7 @@ public class Pazzle : MonoBehaviour {
                 yield return new WaitForSeconds(0.25f);
                 pazzleUI.notTap.SetActive(false);
                 pazzleUI.SetActiveClearCoin(true);
-                AppManager.Instance.AddCoin(AppValue.Instance.GetPazzleClearCoin(selectLv));
+                AppManager.Instance.AddCoin(clearCoin);
                 AppManager.Instance.UpdateCoinsEffect();
             }else {
                 //チュート
@@ -683,7 +689,7 @@ public class Pazzle : MonoBehaviour {
 
     private void OnClearBonusMovie() {
         if (AppValue.Instance.GetPazzleBonusRetry(selectLv)) {
-            AppManager.Instance.AddCoin(AppValue.Instance.GetPazzleClearCoin(selectLv));
+            AppManager.Instance.AddCoin(clearCoin);
             AppManager.Instance.UpdateCoinsEffect();
             GameManager.Instance.common.showBonusDoubleDialog();
         } else {

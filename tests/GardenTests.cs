@@ -27,10 +27,10 @@ public class GardenTests : TestKit
         Run("tap Title");
     }
 
-    /// <summary>Opens n single boxes and goes home. Seeded: the draws are items 2, 1, 4, 7, 6, 4, 3, 8, 1, 6.</summary>
-    void OpenBoxes(int n)
+    /// <summary>Opens n single boxes and goes home. Seed 1 draws items 2, 1, 4, 7, 6, 4, 3, 8, 1, 6; seed 18 items 1, 2, 3 in some order.</summary>
+    void OpenBoxes(int n, int seed = 1)
     {
-        UnityEngine.Random.InitState(1);
+        UnityEngine.Random.InitState(seed);
         Run("tap BoxOpen");
         for (int i = 0; i < n; i++) Run("tap Select01", "wait 1");
         Run("tap Box/Close", "tap Box/Close");
@@ -48,6 +48,14 @@ public class GardenTests : TestKit
     void LeaveGarden(bool save) { Run("tap MakeOver/Close", save ? "tap Save/Yes" : "tap Save/No"); }
 
     string Look(string name) { return Run("look " + name); }
+
+    /// <summary>Whether the home menu (which must be on screen) shows the badge on that button.</summary>
+    bool HomeBadge(string button)
+    {
+        var menu = Look("UI Root/Home/Menu");
+        Assert.DoesNotContain("no such object", menu);
+        return menu.Contains("Menu/" + button + "/Badge");
+    }
     int Coins { get { return AppManager.Instance.Coins; } }
     static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
     ItemState[] Items { get { return Field<ItemState[]>(MakeOver.Instance, "itemStatus"); } }
@@ -139,7 +147,9 @@ public class GardenTests : TestKit
         Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Btn", "tap MakeOver/Close", "tap MakeOver/Close");
         LeaveGarden(save: false);
         Assert.DoesNotContain("Place0/Btn/Item", Look("Fields/0/Place0"));
-        Run("tap Build", "tap Menu/Put");
+        Run("tap Build", "tap Menu/Move");   // nothing left there to move
+        Assert.Contains("Place0/Btn: [button, disabled]", Look("Fields/0/Place0"));
+        Run("tap MakeOver/Close", "tap Menu/Put");
         Assert.Contains("Item1/Count: \"1\"", Look("Item1"));
 
         Reboot();
@@ -330,9 +340,9 @@ public class GardenTests : TestKit
     {
         Ready(0);
         ClearFirstStage();
-        Assert.Contains("Story/Badge", Look("UI Root/Home/Menu"));
+        Assert.True(HomeBadge("Story"));
         Reboot();   // still unread
-        Assert.Contains("Story/Badge", Look("UI Root/Home/Menu"));
+        Assert.True(HomeBadge("Story"));
 
         Run("tap Story");
         var page = Look("Pages/Story");
@@ -353,10 +363,11 @@ public class GardenTests : TestKit
         page = Look("Pages/Story");
         Assert.DoesNotContain("Badge", page);
         Assert.DoesNotContain("PazzleStory1/New", page);
-        Assert.DoesNotContain("Story/Badge", Look("UI Root/Home/Menu"));
+        Run("tap Story/Back");
+        Assert.False(HomeBadge("Story"));
 
         Reboot();
-        Assert.DoesNotContain("Story/Badge", Look("UI Root/Home/Menu"));
+        Assert.False(HomeBadge("Story"));
         Run("tap Story");
         Assert.DoesNotContain("PazzleStory1/New", Look("Pages/Story"));
     }
@@ -365,8 +376,8 @@ public class GardenTests : TestKit
     public void AnItemStoryOpensOnlyWhenAllItsItemsAreOwned()
     {
         Ready(1000);
-        OpenBoxes(2);   // items 2 and 1; item 3 not yet
-        Assert.Contains("Story/Badge", Look("UI Root/Home/Menu"));
+        OpenBoxes(3, seed: 18);   // items 1, 2 and one item 3 (of the two the second story wants)
+        Assert.True(HomeBadge("Story"));
         Run("tap Story");
         Assert.Contains("ItemTab/Badge", Look("ItemTab"));
         Run("tap ItemTab");
@@ -374,14 +385,17 @@ public class GardenTests : TestKit
         Assert.Contains("ItemStory1/Watch: [button]", list);
         Assert.Contains("ItemStory1/New", list);
         Assert.Contains("ItemStory2/Watch: [button, disabled]", list);
+        Assert.Contains("ItemStory1/Grid/Item2/Check", list);
         Assert.DoesNotContain("ItemStory2/Grid/Item1/Check", list);
+        Assert.Equal(1, Items[3].owned);
 
         Run("tap ItemStory1/Watch");
         Assert.Contains("TitleLB: \"小さな花だん\"", Look("StoryView"));
         Run("tap View/Next", "tap View/Next");
         Assert.DoesNotContain("View", Look("StoryView"));
         Assert.DoesNotContain("Badge", Look("Pages/Story"));
-        Assert.DoesNotContain("Story/Badge", Look("UI Root/Home/Menu"));
+        Run("tap Story/Back");
+        Assert.False(HomeBadge("Story"));
     }
 
     [Fact]
@@ -394,9 +408,10 @@ public class GardenTests : TestKit
         var page = Look("Pages/Story");
         Assert.DoesNotContain("PazzleTab/Badge", page);
         Assert.Contains("ItemTab/Badge", page);
-        Assert.Contains("Story/Badge", Look("UI Root/Home/Menu"));
-        Run("tap ItemTab", "tap ItemStory1/Watch", "tap View/Next", "tap View/Next");
-        Assert.DoesNotContain("Story/Badge", Look("UI Root/Home/Menu"));
+        Run("tap Story/Back");
+        Assert.True(HomeBadge("Story"));
+        Run("tap Story", "tap ItemTab", "tap ItemStory1/Watch", "tap View/Next", "tap View/Next", "tap Story/Back");
+        Assert.False(HomeBadge("Story"));
     }
 
     // ---------------- Issue 8: challenges ----------------
@@ -405,9 +420,9 @@ public class GardenTests : TestKit
     public void AReachedChallengePaysItsRewardOnce()
     {
         Ready(1000);
-        Assert.DoesNotContain("Challenge/Badge", Look("UI Root/Home/Menu"));
+        Assert.False(HomeBadge("Challenge"));
         OpenBoxes(2);   // two kinds of item
-        Assert.Contains("Challenge/Badge", Look("UI Root/Home/Menu"));
+        Assert.True(HomeBadge("Challenge"));
         Run("tap Challenge");
         var page = Look("Pages/Challenge");
         Assert.Contains("Row4/Count: \"2/2\"", page);
@@ -419,11 +434,12 @@ public class GardenTests : TestKit
         Assert.Equal(before + 200, Coins);
         Assert.Contains("Quest4: [button, disabled]", Look("Quest4"));
         Assert.Contains("refused", Run("tap Quest4"));
-        Assert.DoesNotContain("Challenge/Badge", Look("UI Root/Home/Menu"));
+        Run("tap Challenge/Back");
+        Assert.False(HomeBadge("Challenge"));
 
         Reboot();
         Assert.Equal(before + 200, Coins);
-        Assert.DoesNotContain("Challenge/Badge", Look("UI Root/Home/Menu"));
+        Assert.False(HomeBadge("Challenge"));
         Run("tap Challenge");
         Assert.Contains("Quest4: [button, disabled]", Look("Quest4"));
     }

@@ -62,7 +62,6 @@ namespace UnityEngine
             timeScale = 1;
             frameCount = 0;
             pauseFalsePending = true;
-            Random.gen = new System.Random();
             Input.Reset();
             Application.targetFrameRate = -1;
             SceneManager.ClearEvents();
