@@ -6,13 +6,13 @@
 //     locks P/Stage/Levels/1/LockNormal, P/Stage/Levels/2/LockHard; P/Stage/LvPrev, LvNext, Back
 //   puzzle World/Pazzle (Pazzle), World/Pazzle/Root (pazzleRoot: Back, Pattern, Select/0..5 tray slots tagged SELECT);
 //     U (PazzleUI): U/Stage/StageLB, U/Stage/Btns/Hint (HintCount, HintBalloon), Reset, Retry, Back;
-//     U/Clear (clear screen: Coin, Btns/Next, Btns/Retry, Btns/Back), U/Bonus/Challenge, U/Bonus/Leave, U/CourseClear, U/NotTap, U/CutIn,
+//     U/Clear (clear screen: Coin, Btns/NextStage, Btns/Retry, Btns/Back), U/Bonus/Challenge, U/Bonus/Leave, U/CourseClear, U/NotTap, U/CutIn,
 //     U/Stage/Talk (PazzleTalk)
 //   make-over P/MakeOver (MakeOver): Close, HelpBtn, Menu/Put (おく), Menu/Move (いどう), Menu/Copy (ふやす), Menu/Clean (しまう),
 //     Clean/CleanAll; P/MakeOver/Put (Put) serves both the Put and the Copy menu, since MakeOver only keeps Put.selectItemBtns
 //     up to date: item buttons P/MakeOver/Put/Select/Plant/0/Item1, Plant/1/Item2, Sweets/0/Item3 ... Character/1/Item8
 //     (tabs Select/PlantTab, SweetsTab, OrnamentTab, CharacterTab; pages Select/PagePrev, PageNext); pick P/Pick
-//   places (PlaceObject, its button "Btn"): F/0/Place0, Place1, Rock0; F/0/1/Place3, Place4, PlaceObjBig (the big rock);
+//   places (PlaceObject, its button is the place name + "Btn", unique since the tutorial tells buttons by name): F/0/Place0, Place1, Rock0; F/0/1/Place3, Place4, PlaceObjBig (the big rock);
 //     F/0/2/Place6, Place7, Rock1 (field "1" and "2" move out of "0" as barricades go)
 //   challenge P/Challenge (Quest): Quest1..Quest5, Back; story P/Story (Story): PazzleTab, ItemTab, PazzleSv/PazzleStory1..2/Watch,
 //     ItemSv/ItemStory1..2/Watch, StoryView/View/Next, Back; box P/Box (Box): Select01, Select10, Close, Box, Box10/0..9
@@ -121,7 +121,7 @@ public static class Areas
         var coin = Obj("Coin", clear.transform, 0, 100, false);
         var coinLB = Label("CoinLB", coin.transform, "+0");
         var clearBtns = Obj("Btns", clear.transform, 0, -300);
-        var next = Btn("Next", clearBtns.transform, pz, "OnNext", 125, 0, "つぎへ");
+        var next = Btn("NextStage", clearBtns.transform, pz, "OnNext", 125, 0, "つぎへ");
         Btn("Retry", clearBtns.transform, pz, "OnRetryStage", 0, -120, "リトライ");
         var backBtn = Btn("Back", clearBtns.transform, pz, "OnBackStage", -125, 0, "もどる");
 
@@ -308,7 +308,7 @@ public static class Areas
             bool rock = i == 2;
             string name = !rock ? "Place" + id : fieldID == 1 ? "PlaceObjBig" : "Rock" + (fieldID / 2);
             var go = Obj(name, field, -200 + 200 * i, -150);
-            var btn = Button("Btn", go.transform, null, null);
+            var btn = Button(name + "Btn", go.transform, null, null);
             btn.normalSprite = "top_set";
             btn.isEnabled = false;
             var po = Comp<PlaceObject>(go, "OnPush", btn, "fieldID", fieldID, "placeID", id, "placeBtn", btn,

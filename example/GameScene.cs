@@ -211,10 +211,10 @@ public static class GameScene
     static void WireTutorial(Tutorial tuto, UIButton course1)
     {
         const string f = "UI Root/Home/Objs/Fields/0", mo = "UI Root/Home/Pages/MakeOver", d = "UI Root/Dialog/Contents", box = "UI Root/Home/Pages/Box";
-        Transform close = T(mo + "/Close"), item = T(mo + "/Put/Select/Plant/0/Item1"), place0 = T(f + "/Place0/Btn"), place1 = T(f + "/Place1/Btn");
+        Transform close = T(mo + "/Close"), item = T(mo + "/Put/Select/Plant/0/Item1"), place0 = T(f + "/Place0/Place0Btn"), place1 = T(f + "/Place1/Place1Btn");
         Set(tuto,
             "pazzleTutoBtns", new[] { course1.transform, T("UI Root/Home/Pages/Stage/Levels/0/Easy1") },
-            "pazzleClearTutoBtns", new[] { null, null, T("UI Root/Pazzle UI/Clear/Btns/Next") },
+            "pazzleClearTutoBtns", new[] { null, null, T("UI Root/Pazzle UI/Clear/Btns/NextStage") },
             // close steps: the first close only puts the chosen item down, step 4 closes the menu itself (MakeOver.OnClose)
             "maekTutoBtns", new[] {
                 T(mo + "/Menu/Put"), item, place0, close,
@@ -223,7 +223,7 @@ public static class GameScene
                 T(mo + "/Menu/Clean"), place1, close,
                 close, T(d + "/Save/Yes") },
             "boxOpenTutoBtns", new[] { null, T("UI Root/Home/Menu/BoxOpen"), null, T(box + "/Select01"), null, null, T(box + "/Close"), T(box + "/Close") },
-            "rockTutoBtns", new[] { T(f + "/Rock0/Btn"), T(d + "/Rock/Coin"), null, null });
+            "rockTutoBtns", new[] { T(f + "/Rock0/Rock0Btn"), T(d + "/Rock/Coin"), null, null });
     }
 
     // ---- the dialog contents, children of dContents in the order of Common.Contents ----

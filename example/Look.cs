@@ -1,5 +1,5 @@
 // `look [NAME]`: what is on screen, one line an object with its path: label text, button (and whether enabled),
-// sprite name, and the world position of puzzle pieces, frame cells and tray slots.
+// sprite name, the child a scroll view is centred on, and the world position of puzzle pieces, frame cells and tray slots.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -38,6 +38,8 @@ public static class Look
         if (btn != null) sb.Append(btn.isEnabled ? " [button]" : " [button, disabled]");
         var sp = go.GetComponent<UISprite>();
         if (sp != null && !string.IsNullOrEmpty(sp.spriteName)) sb.Append(" sprite ").Append(sp.spriteName);
+        var center = go.GetComponent<UICenterOnChild>();
+        if (center != null && center.centeredObject != null) sb.Append(" centred on ").Append(center.centeredObject.name);
         if (go.tag == "PIECE" || go.tag == "FRAME" || go.tag == "SELECT")
         {
             var p = go.transform.position;

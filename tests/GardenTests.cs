@@ -41,7 +41,7 @@ public class GardenTests : TestKit
     {
         Run("tap Course1", "tap Easy1", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Close", "wait 2",
             "touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3",
-            "tap Next", "tap Next", "tap Clear/Btns/Next", "wait 2", "tap Stage/Btns/Back", "tap Stage/Back");
+            "tap Next", "tap Next", "tap Clear/Btns/NextStage", "wait 2", "tap Stage/Btns/Back", "tap Stage/Back");
     }
 
     /// <summary>Closes the make-over page with edits made (from the top menu) and answers the save dialog.</summary>
@@ -127,14 +127,14 @@ public class GardenTests : TestKit
         OpenBoxes(2);
         Run("tap Build", "tap Menu/Put", "tap Item1");
         Assert.Contains("CountLB: \"1\"", Look("Put/Selected"));
-        Run("tap Place0/Btn");
+        Run("tap Place0/Place0Btn");
         Assert.Contains("CountLB: \"0\"", Look("Put/Selected"));
-        Assert.Contains("Place0/Btn/Item: sprite top_plant1", Look("Fields/0/Place0"));
+        Assert.Contains("Place0/Place0Btn/Item: sprite top_plant1", Look("Fields/0/Place0"));
         Run("tap MakeOver/Close", "tap MakeOver/Close");
         LeaveGarden(save: true);
 
         Reboot();
-        Assert.Contains("Place0/Btn/Item: sprite top_plant1", Look("Fields/0/Place0"));
+        Assert.Contains("Place0/Place0Btn/Item: sprite top_plant1", Look("Fields/0/Place0"));
         Run("tap Build", "tap Menu/Put");
         Assert.Contains("Item1/Count: \"0\"", Look("Item1"));
     }
@@ -144,16 +144,16 @@ public class GardenTests : TestKit
     {
         Ready(1000);
         OpenBoxes(2);
-        Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Btn", "tap MakeOver/Close", "tap MakeOver/Close");
+        Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Place0Btn", "tap MakeOver/Close", "tap MakeOver/Close");
         LeaveGarden(save: false);
-        Assert.DoesNotContain("Place0/Btn/Item", Look("Fields/0/Place0"));
+        Assert.DoesNotContain("Place0/Place0Btn/Item", Look("Fields/0/Place0"));
         Run("tap Build", "tap Menu/Move");   // nothing left there to move
-        Assert.Contains("Place0/Btn: [button, disabled]", Look("Fields/0/Place0"));
+        Assert.Contains("Place0/Place0Btn: [button, disabled]", Look("Fields/0/Place0"));
         Run("tap MakeOver/Close", "tap Menu/Put");
         Assert.Contains("Item1/Count: \"1\"", Look("Item1"));
 
         Reboot();
-        Assert.DoesNotContain("Place0/Btn/Item", Look("Fields/0/Place0"));
+        Assert.DoesNotContain("Place0/Place0Btn/Item", Look("Fields/0/Place0"));
     }
 
     [Fact]
@@ -161,17 +161,17 @@ public class GardenTests : TestKit
     {
         Ready(1000);
         OpenBoxes(2);
-        Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Btn", "tap MakeOver/Close", "tap MakeOver/Close",
-            "tap Menu/Move", "tap Place0/Btn", "tap Place1/Btn");
+        Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Place0Btn", "tap MakeOver/Close", "tap MakeOver/Close",
+            "tap Menu/Move", "tap Place0/Place0Btn", "tap Place1/Place1Btn");
         var field = Look("Fields/0");
-        Assert.DoesNotContain("Place0/Btn/Item", field);
-        Assert.Contains("Place1/Btn/Item: sprite top_plant1", field);
+        Assert.DoesNotContain("Place0/Place0Btn/Item", field);
+        Assert.Contains("Place1/Place1Btn/Item: sprite top_plant1", field);
 
-        Run("tap MakeOver/Close", "tap Menu/Put", "tap Item2", "tap Place0/Btn", "tap MakeOver/Close", "tap MakeOver/Close",
-            "tap Menu/Move", "tap Place0/Btn", "tap Place1/Btn");
+        Run("tap MakeOver/Close", "tap Menu/Put", "tap Item2", "tap Place0/Place0Btn", "tap MakeOver/Close", "tap MakeOver/Close",
+            "tap Menu/Move", "tap Place0/Place0Btn", "tap Place1/Place1Btn");
         field = Look("Fields/0");
-        Assert.Contains("Place0/Btn/Item: sprite top_plant1", field);
-        Assert.Contains("Place1/Btn/Item: sprite top_plant2", field);
+        Assert.Contains("Place0/Place0Btn/Item: sprite top_plant1", field);
+        Assert.Contains("Place1/Place1Btn/Item: sprite top_plant2", field);
         Assert.Equal(new[] { 1, 2 }, Field<int[]>(MakeOver.Instance, "placeDatasCopy").Take(2));
     }
 
@@ -180,20 +180,20 @@ public class GardenTests : TestKit
     {
         Ready(1200);
         OpenBoxes(3);   // items 2, 1, 4
-        Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Btn", "tap MakeOver/Close", "tap Item2", "tap Place1/Btn",
-            "tap MakeOver/Close", "tap MakeOver/Close", "tap Menu/Clean", "tap Place0/Btn");
-        Assert.DoesNotContain("Place0/Btn/Item", Look("Fields/0/Place0"));
+        Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Place0Btn", "tap MakeOver/Close", "tap Item2", "tap Place1/Place1Btn",
+            "tap MakeOver/Close", "tap MakeOver/Close", "tap Menu/Clean", "tap Place0/Place0Btn");
+        Assert.DoesNotContain("Place0/Place0Btn/Item", Look("Fields/0/Place0"));
         Assert.Equal(1, Field<ItemState[]>(MakeOver.Instance, "itemStatusCopy")[1].getRemain());
         Run("tap MakeOver/Close");
         LeaveGarden(save: true);
 
         // the first barricade gone, the garden shows field 1
         Run("tap Barricade0/Barricade", "tap Barricade/Yes", "wait 1");
-        Run("tap Build", "tap Menu/Put", "tap SweetsTab", "tap Item4", "tap Place3/Btn", "tap MakeOver/Close", "tap MakeOver/Close",
+        Run("tap Build", "tap Menu/Put", "tap SweetsTab", "tap Item4", "tap Place3/Place3Btn", "tap MakeOver/Close", "tap MakeOver/Close",
             "tap Menu/Clean", "tap CleanAll", "wait 1");
         var fields = Look("Fields");
-        Assert.DoesNotContain("Place3/Btn/Item", fields);
-        Assert.Contains("Place1/Btn/Item: sprite top_plant2", fields);
+        Assert.DoesNotContain("Place3/Place3Btn/Item", fields);
+        Assert.Contains("Place1/Place1Btn/Item: sprite top_plant2", fields);
     }
 
     [Fact]
@@ -230,11 +230,11 @@ public class GardenTests : TestKit
     {
         Ready(200);
         OpenBoxes(1);   // one item 2
-        Run("tap Build", "tap Menu/Put", "tap Item2", "tap Place0/Btn", "tap Place1/Btn");
-        Assert.DoesNotContain("Place1/Btn/Item", Look("Fields/0/Place1"));
+        Run("tap Build", "tap Menu/Put", "tap Item2", "tap Place0/Place0Btn", "tap Place1/Place1Btn");
+        Assert.DoesNotContain("Place1/Place1Btn/Item", Look("Fields/0/Place1"));
         Assert.Contains("CountLB: \"0\"", Look("Put/Selected"));
         Assert.Equal(new[] { 2, 0 }, Field<int[]>(MakeOver.Instance, "placeDatasCopy").Take(2));
-        Assert.Contains("refused", Run("tap Rock0/Btn"));
+        Assert.Contains("refused", Run("tap Rock0/Rock0Btn"));
         Assert.Contains("no such object", Look("Contents/Rock"));
     }
 
@@ -267,7 +267,7 @@ public class GardenTests : TestKit
     public void BreakARockForCoinsThePickPlaysAndThePlaceStaysFree()
     {
         Ready(1000);
-        Run("tap Rock0/Btn");
+        Run("tap Rock0/Rock0Btn");
         var dialog = Look("Contents/Rock");
         Assert.Contains("Coin: [button]", dialog);
         Assert.Contains("\"100コインでこわす\"", dialog);
@@ -280,20 +280,20 @@ public class GardenTests : TestKit
         Assert.True(shown, "the pick is not seen where the rock is broken");
         Assert.False(pick.activeInHierarchy);
         Assert.Equal(900, Coins);
-        Assert.Contains("Rock0/Btn: [button, disabled]", Look("Fields/0/Rock0"));
+        Assert.Contains("Rock0/Rock0Btn: [button, disabled]", Look("Fields/0/Rock0"));
         Assert.DoesNotContain("top_rock", Look("Fields/0/Rock0"));
 
         Reboot();
         Assert.Equal(0, Field<int[]>(MakeOver.Instance, "placeDatas")[2]);
         Assert.DoesNotContain("top_rock", Look("Fields/0/Rock0"));
-        Assert.Contains("refused", Run("tap Rock0/Btn"));
+        Assert.Contains("refused", Run("tap Rock0/Rock0Btn"));
     }
 
     [Fact]
     public void BreakARockForAMovie()
     {
         Ready(0);
-        Run("tap Build", "tap Rock0/Btn", "tap Rock/Movie");
+        Run("tap Build", "tap Rock0/Rock0Btn", "tap Rock/Movie");
         Assert.DoesNotContain("top_rock", Look("Fields/0/Rock0"));
         Assert.Equal(0, Field<int[]>(MakeOver.Instance, "placeDatas")[2]);
         Assert.Equal(0, Coins);
@@ -305,7 +305,7 @@ public class GardenTests : TestKit
         Ready(99);
         AdfurikunMovieRewardUtility.Enabled = false;
         Advertisement.Enabled = false;
-        Run("tap Rock0/Btn");
+        Run("tap Rock0/Rock0Btn");
         var dialog = Look("Contents/Rock");
         Assert.Contains("Coin: [button, disabled]", dialog);
         Assert.Contains("Movie: [button, disabled]", dialog);
@@ -321,15 +321,15 @@ public class GardenTests : TestKit
     {
         Ready(0);
         AdfurikunMovieRewardUtility.FailNext = true;
-        Run("tap Rock0/Btn", "tap Rock/Movie", "wait 1");
+        Run("tap Rock0/Rock0Btn", "tap Rock/Movie", "wait 1");
         Assert.Contains("top_rock", Look("Fields/0/Rock0"));
         // the same through Unity Ads
         AdfurikunMovieRewardUtility.Enabled = false;
         Advertisement.FailNext = true;
-        Run("tap Rock0/Btn", "tap Rock/Movie", "wait 1");
+        Run("tap Rock0/Rock0Btn", "tap Rock/Movie", "wait 1");
         Assert.Contains("top_rock", Look("Fields/0/Rock0"));
         Assert.Equal(-1, Field<int[]>(MakeOver.Instance, "placeDatas")[2]);
-        Run("tap Rock0/Btn");
+        Run("tap Rock0/Rock0Btn");
         Assert.Contains("Movie: [button]", Look("Contents/Rock"));
     }
 

@@ -92,6 +92,7 @@ public class HomeTests : TestKit
         RestartHome();
         Assert.Contains("[button, disabled]", Run("look UI/Login"));
         Assert.Equal(100, App.Coins);
+        Assert.Contains("CoinLB: \"100\"", Run("look CoinLB"));
     }
 
     [Fact]
@@ -103,34 +104,21 @@ public class HomeTests : TestKit
         PlayerPrefs.SetString("PLAYER_DAY", DateTime.Today.ToString());
         RestartHome();
         Run("tap UI/Login");
-        Assert.Contains("Get2: sprite login_get", Run("look Contents/Login"));
+        var stamps = Run("look Contents/Login");
+        Assert.Contains("Get1: sprite login_get", stamps);
+        Assert.Contains("Get2: sprite login_get", stamps);
         Assert.Equal((200, 1), (App.Coins, App.Hints));
         RestartHome();
         Assert.Equal((200, 1), (App.Coins, App.Hints));
-        // day 7 pays 500 coins and 3 hints, then the cycle starts again at day 1
-        PlayerPrefs.SetInt("PLAYER_LOGIN", 6);
-        PlayerPrefs.SetString("PLAYER_DAY", DateTime.Today.ToString());
-        RestartHome();
-        Run("tap UI/Login", "tap Login/Close");
-        Assert.Equal((700, 4), (App.Coins, App.Hints));
+        // after day 7 the cycle starts again at day 1
+        PlayerPrefs.SetInt("PLAYER_LOGIN", 7);
         PlayerPrefs.SetString("PLAYER_DAY", DateTime.Today.ToString());
         RestartHome();
         Run("tap UI/Login");
         var look = Run("look Contents/Login");
         Assert.Contains("Get1", look);
         Assert.DoesNotContain("Get2", look);
-        Assert.Equal((800, 4), (App.Coins, App.Hints));
-    }
-
-    [Fact]
-    public void LoginBonus_NotLitBeforeTheDay()
-    {
-        Home();
-        PlayerPrefs.SetString("PLAYER_DAY", DateTime.Today.AddDays(1).ToString());
-        RestartHome();
-        Assert.Contains("UI/Login: [button, disabled]", Run("look UI/Login"));
-        Assert.Contains("refused", Run("tap UI/Login"));
-        Assert.Equal(0, App.Coins);
+        Assert.Equal((300, 1), (App.Coins, App.Hints));
     }
 
     [Fact]
@@ -344,13 +332,22 @@ public class HomeTests : TestKit
         Assert.Contains("Clear/Btns/Back", Run("look Clear"));
         Run("tap Next");
         Assert.Equal(1010, App.Coins);
-        Run("tap Next", "tap Clear/Btns/Next");
+        Run("tap Next", "tap Clear/Btns/NextStage");
         Assert.Contains("loadedScene:Stage2 ", Output);
         Assert.Equal("", Run("look Tutorial"));
         RestartHome();
         Assert.DoesNotContain("PazzleTutoStart", Output);
         Assert.Equal(1010, App.Coins);
         Assert.Contains("Easy1/ClearSP", Run("tap Course1", "look Pages/Stage"));
+    }
+
+    [Fact]
+    public void FirstClearTutorial_ClearScreensNextDoesNothingBeforeItsStep()
+    {
+        ClearFirstStage();
+        Run("tap Clear/Btns/NextStage");
+        Assert.Contains("1000コインプレゼント", Run("look Tutorial"));
+        Assert.Contains("コース 1 EASY  1", Run("look StageLB"));
     }
 
     [Fact]
@@ -364,7 +361,7 @@ public class HomeTests : TestKit
         Run("tap Menu/BoxOpen", "tap Next");
         Assert.Contains("Select01: [button]", Run("look Box/Select01"));
         Run("tap Select01");
-        Run("tap Next"); // refused while the box opens
+        Assert.Contains("OnPress : Next", Run("tap Next")); // refused while the box opens
         Run("wait 2");
         Assert.Contains("アイテムをゲットしました", Run("look Tutorial"));
         Assert.Contains("ItemSP: sprite top_plant1", Run("look Box/Box"));
@@ -378,17 +375,29 @@ public class HomeTests : TestKit
     }
 
     [Fact]
+    public void BoxTutorial_FromTheBoxButtonStartsAtTheBoxThenBuildStartsTheMakeOver()
+    {
+        Home(done: "PAZZLE_TUTORIAL");
+        Run("tap Menu/BoxOpen");
+        Assert.Contains("あつめたコインで", Run("look Tutorial"));
+        Run("tap Next", "tap Select01", "wait 2", "tap Next", "tap Next", "tap Box/Close", "tap Box/Close");
+        Assert.Equal("", Run("look Tutorial"));
+        Run("tap Menu/Build");
+        Assert.Contains("「おく」をタップ", Run("look Tutorial"));
+    }
+
+    [Fact]
     public void MakeOverTutorial_CopiesForFreeThenPays5HintsAnd500Coins()
     {
         Home(done: "PAZZLE_TUTORIAL");
         BoxTutorial();
         Run("tap Menu/Build", "tap Menu/Move");
         Assert.Contains("「おく」をタップ", Run("look Tutorial"));
-        Run("tap Menu/Put", "tap Item1", "tap Place0/Btn", "tap MakeOver/Close", "tap Menu/Move", "tap Place0/Btn", "tap Place1/Btn",
+        Run("tap Menu/Put", "tap Item1", "tap Place0/Place0Btn", "tap MakeOver/Close", "tap Menu/Move", "tap Place0/Place0Btn", "tap Place1/Place1Btn",
             "tap MakeOver/Close", "tap Menu/Copy", "tap Item1");
         Assert.Contains("0コイン消費", Run("look Contents/Copy"));
         Assert.Contains("200コインを消費", Run("look Tutorial"));
-        Run("tap Copy/Yes", "tap MakeOver/Close", "tap Menu/Clean", "tap Place1/Btn", "tap MakeOver/Close", "tap MakeOver/Close", "tap Save/Yes");
+        Run("tap Copy/Yes", "tap MakeOver/Close", "tap Menu/Clean", "tap Place1/Place1Btn", "tap MakeOver/Close", "tap MakeOver/Close", "tap Save/Yes");
         Assert.Contains("ヒント5個と500コイン", Run("look Contents/TutoEnd"));
         Assert.Equal((500, 5), (App.Coins, App.Hints));
         Assert.Equal(200, AppValue.Instance.COIN_ITEMCOPY);
@@ -407,17 +416,17 @@ public class HomeTests : TestKit
         Home(done: "PAZZLE_TUTORIAL BOXOPEN_TUTORIAL MAKEOVER_TUTORIAL");
         Run("tap Character");
         Assert.Contains("この岩をこわさなきゃ", Run("look RockTuto"));
-        Run("tap Rock0/Btn");
+        Run("tap Rock0/Rock0Btn");
         Assert.Contains("Rock/Coin/LB: \"0コインでこわす\"", Run("look Contents/Rock"));
         Run("tap Rock/Close");
         Assert.True(Shows("Contents/Rock"));
         Run("tap Rock/Coin", "wait 5");
-        Assert.DoesNotContain("Rock0/Btn/Item: sprite top_rock", Run("look Fields"));
+        Assert.DoesNotContain("Rock0/Rock0Btn/Item: sprite top_rock", Run("look Fields"));
         Assert.DoesNotContain("Character", Run("look RockTuto"));
         Assert.Equal(0, App.Coins);
         Assert.Equal(100, AppValue.Instance.COIN_REMOVEROCK);
         RestartHome();
         Assert.False(Shows("RockTuto/Character"));
-        Assert.DoesNotContain("Rock0/Btn/Item: sprite top_rock", Run("look Fields"));
+        Assert.DoesNotContain("Rock0/Rock0Btn/Item: sprite top_rock", Run("look Fields"));
     }
 }

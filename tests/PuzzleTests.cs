@@ -133,7 +133,7 @@ public class PuzzleTests : TestKit
         Assert.Contains("BonusDouble/LB: \"コイン2倍！\"", Look("Dialog"));
         Assert.Equal(coins + 30, AppManager.Instance.Coins);
         Run("tap BonusDouble/OK");
-        Assert.Contains("Clear/Btns/Next: [button]", Look("Pazzle UI"));
+        Assert.Contains("Clear/Btns/NextStage: [button]", Look("Pazzle UI"));
     }
 
     // ---- rules, branches and error paths ----
@@ -265,7 +265,7 @@ public class PuzzleTests : TestKit
         int coins = AppManager.Instance.Coins;
         SolveC();
         LeaveBonus();
-        Assert.Contains("Clear/Btns/Next: [button]", Look("Pazzle UI"));
+        Assert.Contains("Clear/Btns/NextStage: [button]", Look("Pazzle UI"));
         string shown = Look("Clear/Coin/CoinLB");
         Run("tap Btns/Back");
         AssertNormalOpen(Look("Levels/1"));
@@ -306,7 +306,7 @@ public class PuzzleTests : TestKit
         Run("tap Leave");
         var ui = Look("Pazzle UI");
         Assert.DoesNotContain("Bonus/", ui);
-        Assert.Contains("Clear/Btns/Next: [button]", ui);
+        Assert.Contains("Clear/Btns/NextStage: [button]", ui);
         Assert.Equal(coins, AppManager.Instance.Coins);
     }
 
@@ -387,7 +387,7 @@ public class PuzzleTests : TestKit
     {
         FirstStage();
         SolveA();
-        Run("tap Tutorial/Common/Next", "tap Tutorial/Common/Next", "tap Clear/Btns/Next", "wait 2");
+        Run("tap Tutorial/Common/Next", "tap Tutorial/Common/Next", "tap Clear/Btns/NextStage", "wait 2");
     }
 
     /// <summary>SecondStage, then normal opened for coins: normal 1 (D) in play.</summary>
@@ -410,7 +410,7 @@ public class PuzzleTests : TestKit
     void Next()
     {
         LeaveBonus();
-        Run("tap Clear/Btns/Next", "wait 2");
+        Run("tap Clear/Btns/NextStage", "wait 2");
         if (Look("NextMovie/OK") != "no such object\n") Run("tap NextMovie/OK", "wait 2");
     }
 

@@ -159,7 +159,7 @@ public class UIScrollView : MonoBehaviour
 
     /// <summary>
     /// A sideways drag by dx: onDragStarted, the view (and its panel's clip) moves, onDragFinished; then a
-    /// UICenterOnChild on the view or under it centres the nearest child, else onStoppedMoving.
+    /// UICenterOnChild on the view or under it centres the child nearest where the drag left it, else onStoppedMoving.
     /// False when the view is disabled or hidden.
     /// </summary>
     public bool Drag(float dx)
@@ -167,9 +167,11 @@ public class UIScrollView : MonoBehaviour
         if (!enabled || !gameObject.activeInHierarchy) return false;
         onDragStarted?.Invoke();
         Move(transform.localPosition.x + dx);
-        onDragFinished?.Invoke();
+        // the child nearest where the drag left the view: a move that onDragFinished starts does not end before this centring
         UICenterOnChild center = GetComponentInChildren<UICenterOnChild>();
-        if (center != null) center.Recenter();
+        Transform nearest = center != null ? center.Nearest() : null;
+        onDragFinished?.Invoke();
+        if (nearest != null) center.CenterOn(nearest);
         else onStoppedMoving?.Invoke();
         return true;
     }
@@ -217,6 +219,12 @@ public class UICenterOnChild : MonoBehaviour
     /// <summary>Centres the active child nearest the middle of the view.</summary>
     public void Recenter()
     {
+        Transform best = Nearest();
+        if (best != null) CenterOn(best);
+    }
+
+    internal Transform Nearest()
+    {
         UIScrollView sv = View;
         Transform best = null;
         float bestDist = float.MaxValue;
@@ -227,7 +235,7 @@ public class UICenterOnChild : MonoBehaviour
             float d = Mathf.Abs(sv.transform.InverseTransformPoint(c.position).x + sv.transform.localPosition.x);
             if (d < bestDist) { bestDist = d; best = c; }
         }
-        if (best != null) CenterOn(best);
+        return best;
     }
 
     public void CenterOn(Transform child)
