@@ -88,6 +88,22 @@ public class PuzzleTests : TestKit
     }
 
     [Fact]
+    public void NextOnANormalStage_OffersAMovieThatPaysCoins_ThenGoesOn()
+    {
+        NormalStage();
+        SolveD();
+        LeaveBonus();
+        Host.Set(Pazzle.Instance, "nextStageAds", 1);   // the next "next" is the one that offers the movie
+        int coins = AppManager.Instance.Coins;
+        Assert.Contains("PrevMovie/LB", Run("tap Clear/Btns/NextStage", "look Dialog"));
+        Run("wait 1");
+        Assert.Contains("NextMovie/OK: [button]", Look("Dialog"));
+        Assert.Equal(coins + 100, AppManager.Instance.Coins);
+        Run("tap NextMovie/OK", "wait 2");
+        Assert.Contains("StageLB: \"コース 1 NORMAL  2\"", Look("Stage/StageLB"));
+    }
+
+    [Fact]
     public void ClearingAStage_PaysItsCoins_AndTheProgressIsKeptAfterARestart()
     {
         SecondStage();
