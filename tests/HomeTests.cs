@@ -193,6 +193,7 @@ public class HomeTests : TestKit
     public void Pages_OpenWithoutTheBannerAndComeBackHomeWithIt()
     {
         Assert.Contains("Adfurikun AdSetting", Home());
+        Assert.True(Ads.bannerShown);
         foreach (var (open, page, back) in new[] { ("Menu/Challenge", "Pages/Challenge", "Challenge/Back"), ("Menu/Story", "Pages/Story", "Story/Back"),
             ("Menu/Shop", "Pages/ShopPage", "ShopPage/Back"), ("Menu/BoxOpen", "Pages/Box", "Box/Close"),
             ("Course1", "Pages/Stage", "Stage/Back"), ("Menu/Build", "Pages/MakeOver", "MakeOver/Close") })
@@ -289,6 +290,7 @@ public class HomeTests : TestKit
         var boot = Home(width: 1125, height: 2436);
         Assert.Contains("Adfurikun addCustomSizeAd example-banner 30,725", boot);
         Assert.DoesNotContain("AdSetting", boot);
+        Assert.True(Ads.customShown);
         Assert.Equal(-90, Look.Find("CoinFrame")[0].GetComponent<UISprite>().topAnchor.absolute);
         Assert.Equal(-90, Look.Find("UI/Setting")[0].GetComponent<UISprite>().topAnchor.absolute);
         Assert.Equal(60, Look.Find("MenuBar")[0].GetComponent<UISprite>().bottomAnchor.absolute);

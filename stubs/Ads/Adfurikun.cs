@@ -22,10 +22,12 @@ public class AdfurikunUtility
 
     static void Log(string line) { Host.Out.WriteLine("Adfurikun " + line); }
 
-    public void AdSetting() { Log("AdSetting"); }
+    /// <summary>Sets up the banner, which then shows.</summary>
+    public void AdSetting() { bannerShown = true; Log("AdSetting"); }
 
     public void addCustomSizeAd(string id, int x, int y, AdSize size, AdfurikunBannerAd.AndroidTransition transition, bool show)
     {
+        customShown = show;
         Log("addCustomSizeAd " + id + " " + x + "," + y);
     }
 
