@@ -19,7 +19,6 @@
 //   badges (made in Finish): UI Root/Home/Menu/Challenge/Badge (Quest), UI Root/Home/Menu/Story/Badge (Story)
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using static SceneKit;
 
@@ -194,11 +193,9 @@ public static class Areas
             for (int i = 0; i < 3; i++)
             {
                 var b = Btn(names[lv] + (i + 1), lvPage.transform, null, null, (i - 1) * 200, 0);
-                btns[lv][i] = Comp<StageButton>(b.gameObject, "OnPush", b, "stageNum", i, "btn", b,
+                // StageButton.level has a private enum type: set by its member's name
+                btns[lv][i] = Comp<StageButton>(b.gameObject, "OnPush", b, "stageNum", i, "btn", b, "level", names[lv].ToLower(),
                     "numLB", Label("Num", b.transform, (i + 1).ToString()), "clearSP", Sprite("ClearSP", b.transform, "course_clear", 0, 60, false).gameObject);
-                // StageButton.level has a private enum type
-                var f = typeof(StageButton).GetField("level", BindingFlags.Instance | BindingFlags.NonPublic);
-                f.SetValue(btns[lv][i], Enum.Parse(f.FieldType, names[lv].ToLower()));
             }
             // easy is never locked; its lock is a hidden placeholder on its page, so the pages stay children 0, 1, 2 of Levels
             if (lv == 0) locks[0] = Obj("Lock0", lvPage.transform, active: false);

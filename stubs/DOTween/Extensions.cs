@@ -9,7 +9,6 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
@@ -28,12 +27,6 @@ namespace DG.Tweening
             t.Rewind();
             t.elapsed = 0;
             t.playing = true;
-        }
-
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            if (!t.alive) return;
-            if (complete) t.Complete(); else t.alive = false;
         }
     }
 

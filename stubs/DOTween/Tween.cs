@@ -9,8 +9,6 @@ namespace DG.Tweening
 
     public enum Ease { Linear, OutQuad, OutBack, InOutBack }
 
-    public enum LoopType { Restart, Yoyo }
-
     /// <summary>A tween or sequence. Time runs on the frame after it is made: its delay, then its loops.</summary>
     public abstract class Tween
     {
@@ -18,7 +16,6 @@ namespace DG.Tweening
         internal object target, id;
         internal float delay, duration, elapsed;
         internal int loops = 1, loopsDone;
-        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal TweenCallback onStart, onStepComplete, onComplete;
         internal bool alive = true, playing = true, started, done;
@@ -27,7 +24,7 @@ namespace DG.Tweening
         protected Tween() { DOTween.Add(this); }
 
         internal abstract void Startup();               // takes the start values
-        internal abstract void Goto(float t, int loop); // sets the values at t seconds into one loop
+        internal abstract void Goto(float t); // sets the values at t seconds into one loop
         internal abstract void ToStart();               // back to the start values (nested ones last to first)
         internal abstract bool Dead();                  // a target object was destroyed
 
@@ -38,14 +35,14 @@ namespace DG.Tweening
             int n = loops < 0 ? int.MaxValue : Math.Max(loops, 1);
             while (duration <= 0 || p + Eps >= (loopsDone + 1) * duration)
             {
-                Goto(duration, loopsDone);
+                Goto(duration);
                 loopsDone++;
                 onStepComplete?.Invoke();
                 if (!alive) return true;
                 if (loopsDone >= n || duration <= 0) { onComplete?.Invoke(); return true; }
-                if (loopType == LoopType.Restart) ToStart();
+                ToStart();
             }
-            Goto(p - loopsDone * duration, loopsDone);
+            Goto(p - loopsDone * duration);
             return false;
         }
 
@@ -66,7 +63,7 @@ namespace DG.Tweening
         internal void Complete()
         {
             if (!started) { started = true; Startup(); onStart?.Invoke(); }
-            Goto(duration, loops > 0 ? loops - 1 : 0);
+            Goto(duration);
             alive = false;
             onComplete?.Invoke();
         }
@@ -88,14 +85,12 @@ namespace DG.Tweening
 
         internal override void Startup() { startup(); }
 
-        internal override void Goto(float t, int loop)
+        internal override void Goto(float t)
         {
-            float f = duration > 0 ? Mathf.Clamp01(t / duration) : 1f;
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) f = 1f - f;
-            set(Eval(ease, f));
+            set(Eval(ease, duration > 0 ? Mathf.Clamp01(t / duration) : 1f));
         }
 
-        internal override void ToStart() { Goto(0, 0); }
+        internal override void ToStart() { Goto(0); }
 
         internal override bool Dead() { return target is UnityEngine.Object o && o == null; }
 
@@ -145,7 +140,7 @@ namespace DG.Tweening
 
         internal override void Startup() { }
 
-        internal override void Goto(float t, int loop)
+        internal override void Goto(float t)
         {
             for (int i = 0; i < items.Count && alive; i++)
             {
@@ -228,19 +223,6 @@ namespace DG.Tweening
             foreach (Tween t in tweens.ToArray())
             {
                 if (!Match(t, targetOrId)) continue;
-                n++;
-                if (complete) t.Complete(); else t.alive = false;
-            }
-            tweens.RemoveAll(t => !t.alive);
-            return n;
-        }
-
-        public static int KillAll(bool complete = false)
-        {
-            int n = 0;
-            foreach (Tween t in tweens.ToArray())
-            {
-                if (!t.alive) continue;
                 n++;
                 if (complete) t.Complete(); else t.alive = false;
             }

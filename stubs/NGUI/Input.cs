@@ -144,8 +144,8 @@ public class UICamera : MonoBehaviour
 
     static void Send(GameObject go, string message, object arg)
     {
-        if (arg == null) go.SendMessage(message, SendMessageOptions.DontRequireReceiver);
-        else go.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+        if (arg == null) go.SendMessage(message);
+        else go.SendMessage(message, arg);
     }
 }
 

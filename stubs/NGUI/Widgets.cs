@@ -5,13 +5,9 @@ public class UIRect : MonoBehaviour
 {
     public class AnchorPoint
     {
-        public Transform target;
-        public float relative;
         public int absolute;
     }
 
-    public AnchorPoint leftAnchor = new AnchorPoint();
-    public AnchorPoint rightAnchor = new AnchorPoint();
     public AnchorPoint bottomAnchor = new AnchorPoint();
     public AnchorPoint topAnchor = new AnchorPoint();
 }
@@ -50,15 +46,12 @@ public class UILabel : UIWidget
 public class UIPanel : UIRect
 {
     public Vector2 clipOffset;
-    public float alpha = 1f;
 }
 
-/// <summary>Lays its active children out in rows of maxPerLine (0: one row), cellWidth by cellHeight apart.</summary>
+/// <summary>Lays its active children out in a row, cellWidth apart.</summary>
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
-    public int maxPerLine;
 
     public void Reposition()
     {
@@ -66,11 +59,7 @@ public class UIGrid : MonoBehaviour
         for (int c = 0; c < transform.childCount; c++)
         {
             Transform t = transform.GetChild(c);
-            if (!t.gameObject.activeSelf) continue;
-            int col = maxPerLine > 0 ? i % maxPerLine : i;
-            int row = maxPerLine > 0 ? i / maxPerLine : 0;
-            t.localPosition = new Vector3(col * cellWidth, -row * cellHeight, t.localPosition.z);
-            i++;
+            if (t.gameObject.activeSelf) t.localPosition = new Vector3(i++ * cellWidth, 0, t.localPosition.z);
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): built-in components and assets — Camera (orthographic screen/world
-// conversion), Collider2D, BoxCollider2D, CircleCollider2D, Physics2D point queries, Renderer, SpriteRenderer, Sprite,
-// ParticleSystem (records what it emits), AudioSource (records what it plays), AudioClip, TextAsset and Resources.Load.
+// conversion), Collider2D, BoxCollider2D, Physics2D point queries, SpriteRenderer, Sprite, ParticleSystem and
+// AudioSource (nothing drawn or heard), AudioClip, TextAsset and Resources.Load.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,7 +42,6 @@ namespace UnityEngine
     public abstract partial class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
 
         /// <summary>The point in the collider's local space (inverse of the object's world matrix in X/Y).</summary>
         internal Vector2 ToLocal(Vector2 p)
@@ -67,23 +66,12 @@ namespace UnityEngine
         }
     }
 
-    public partial class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-        public override bool OverlapPoint(Vector2 point)
-        {
-            Vector2 c = transform.TransformPoint(offset);
-            Vector3 s = transform.lossyScale;
-            return Vector2.Distance(c, point) <= radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-        }
-    }
-
     public static partial class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
 
         /// <summary>Hits sorted by Z (lowest first): enabled colliders on active objects whose layer is in the mask.</summary>
-        static List<Collider2D> Hits(Vector2 point, int layerMask, float minDepth, float maxDepth)
+        static List<Collider2D> Hits(Vector2 point, int layerMask, float minDepth)
         {
             var hits = new List<Collider2D>();
             foreach (var c in Engine.comps)
@@ -91,101 +79,63 @@ namespace UnityEngine
                     && (layerMask & (1 << col.go.layer)) != 0)
                 {
                     float z = col.transform.position.z;
-                    if (z >= minDepth && z <= maxDepth && col.OverlapPoint(point)) hits.Add(col);
+                    if (z >= minDepth && col.OverlapPoint(point)) hits.Add(col);
                 }
             return hits.OrderBy(c => c.transform.position.z).ToList();
         }
 
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers,
-            float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
+        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity)
         {
-            var hits = Hits(point, layerMask, minDepth, maxDepth);
+            var hits = Hits(point, layerMask, minDepth);
             return hits.Count > 0 ? hits[0] : null;
         }
 
-        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers,
-            float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-            => Hits(point, layerMask, minDepth, maxDepth).ToArray();
+        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask) => Hits(point, layerMask, float.NegativeInfinity).ToArray();
     }
 
-    public partial class Renderer : Component
-    {
-        public bool enabled = true;
-        public int sortingOrder;
-    }
-
-    public partial class SpriteRenderer : Renderer
+    public partial class SpriteRenderer : Component
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public partial class Sprite : Object
     {
-        public Sprite() { }
         public Sprite(string name) { this.name = name; }
     }
 
-    /// <summary>Particles are not drawn: Emit counts them (emitCount in all, lastEmitCount the last call).</summary>
+    /// <summary>Particles are not drawn.</summary>
     public partial class ParticleSystem : Component
     {
-        public int emitCount, lastEmitCount;
-        public bool isPlaying { get; private set; }
-        public void Emit(int count) { emitCount += count; lastEmitCount = count; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
-        public void Clear() { }
+        public void Emit(int count) { }
     }
 
-    /// <summary>Nothing is heard: the source keeps its state and counts one-shots (oneShotCount, lastOneShot).</summary>
+    /// <summary>Nothing is heard: the source keeps its clip, loop and mute.</summary>
     public partial class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool loop, mute;
-        public float volume = 1;
-        public int oneShotCount;
-        public AudioClip lastOneShot;
-        bool playing, paused;
-        public bool isPlaying => playing && !paused;
-        public void Play() { playing = true; paused = false; }
-        public void Stop() { playing = false; paused = false; }
-        public void Pause() { paused = true; }
-        public void UnPause() { paused = false; }
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
-        public void PlayOneShot(AudioClip clip, float volumeScale) { oneShotCount++; lastOneShot = clip; }
+        public void Play() { }
+        public void Pause() { }
+        public void UnPause() { }
+        public void PlayOneShot(AudioClip clip) { }
     }
 
-    public partial class AudioClip : Object
-    {
-        public float length;
-        public AudioClip() { }
-        public AudioClip(string name) { this.name = name; }
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-            => new AudioClip(name) { length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
-    }
+    public partial class AudioClip : Object { }
 
     public partial class TextAsset : Object
     {
-        readonly string content;
-        public TextAsset(string text) { content = text; }
-        public string text => content;
-        public override string ToString() => content;
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; }
     }
 
-    /// <summary>Loads text assets from Host.ResourcesPath (path + ".json", ".txt" or ".bytes").</summary>
+    /// <summary>Loads text assets from Host.ResourcesPath (path + ".json").</summary>
     public static partial class Resources
     {
-        public static Object Load(string path) => Load<TextAsset>(path);
         public static T Load<T>(string path) where T : Object
         {
-            if (typeof(T) != typeof(TextAsset) && typeof(T) != typeof(Object)) return null;
-            foreach (var ext in new[] { ".json", ".txt", ".bytes" })
-            {
-                var file = Path.Combine(Host.ResourcesPath, path + ext);
-                if (File.Exists(file)) return (T)(Object)new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
-            }
-            return null;
+            var file = Path.Combine(Host.ResourcesPath, path + ".json");
+            return File.Exists(file) ? (T)(Object)new TextAsset(File.ReadAllText(file)) { name = path } : null;
         }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public string name;
         public int buildIndex;
-        public bool loaded;
     }
 
     internal static class Engine
@@ -23,15 +22,14 @@ namespace UnityEngine
         public static List<Component> comps = new List<Component>();
         public static List<Coroutine> coroutines = new List<Coroutine>();
         public static List<InvokeEntry> invokes = new List<InvokeEntry>();
-        public static List<(Object obj, double at)> destroys = new List<(Object, double)>();
+        public static List<Object> destroys = new List<Object>();
         public static bool building;
         public static List<Component> built = new List<Component>();
-        public static SceneData loadingScene, activeScene, dontDestroyScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
+        public static SceneData loadingScene, activeScene;
         public static List<SceneData> scenes = new List<SceneData>();
-        public static List<(bool load, string name, int index, LoadSceneMode mode, AsyncOperation op)> sceneOps = new List<(bool, string, int, LoadSceneMode, AsyncOperation)>();
+        public static List<(bool load, string name, int index, LoadSceneMode mode)> sceneOps = new List<(bool, string, int, LoadSceneMode)>();
         public static Dictionary<string, (int index, Action build)> registered = new Dictionary<string, (int, Action)>();
-        public static double time, unscaledTime;
-        public static float timeScale = 1;
+        public static double time;
         public static int frameCount;
         public static bool pauseFalsePending;
 
@@ -51,15 +49,13 @@ namespace UnityEngine
             comps = new List<Component>();
             coroutines = new List<Coroutine>();
             invokes = new List<InvokeEntry>();
-            destroys = new List<(Object, double)>();
+            destroys = new List<Object>();
             built = new List<Component>();
             building = false;
             scenes = new List<SceneData>();
             sceneOps.Clear();
             loadingScene = activeScene = null;
-            dontDestroyScene = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
-            time = unscaledTime = 0;
-            timeScale = 1;
+            time = 0;
             frameCount = 0;
             pauseFalsePending = true;
             Input.Reset();
@@ -185,7 +181,7 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        public static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        public static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!owner.go.activeInHierarchy)
@@ -193,7 +189,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(co);
             StepCoroutine(co);
             return co;
@@ -207,16 +203,13 @@ namespace UnityEngine
         static void StepCoroutine(Coroutine co)
         {
             co.lastFrame = frameCount;
-            co.waitFor = null; co.waitOp = null; co.endOfFrame = false; co.resumeAt = 0;
+            co.endOfFrame = false; co.resumeAt = 0;
             bool more = co.routine.MoveNext();
             if (!more || co.done) { co.done = true; return; }
             switch (co.routine.Current)
             {
                 case WaitForSeconds w: co.resumeAt = time + w.seconds; break;
                 case WaitForEndOfFrame _: co.endOfFrame = true; break;
-                case Coroutine c: co.waitFor = c; break;
-                case AsyncOperation op: co.waitOp = op; break;
-                case IEnumerator e: co.waitFor = StartCoroutine(co.owner, e, null); break;
             }
         }
 
@@ -225,8 +218,6 @@ namespace UnityEngine
             foreach (var co in coroutines.ToArray())
             {
                 if (co.done || co.endOfFrame || co.lastFrame == frameCount) continue;
-                if (co.waitFor != null && !co.waitFor.done) continue;
-                if (co.waitOp != null && !co.waitOp.isDone) continue;
                 if (co.resumeAt > time + Eps) continue;
                 StepCoroutine(co);
             }
@@ -263,7 +254,7 @@ namespace UnityEngine
 
         static bool PendingDestroy(Component c)
         {
-            foreach (var d in destroys) if (d.at <= time + Eps && (ReferenceEquals(d.obj, c) || ReferenceEquals(d.obj, c.go))) return true;
+            foreach (var d in destroys) if (ReferenceEquals(d, c) || ReferenceEquals(d, c.go)) return true;
             return false;
         }
 
@@ -279,7 +270,7 @@ namespace UnityEngine
                     if (mb.started || !Runs(mb)) continue;
                     mb.started = true;
                     var m = FindMethod(mb.GetType(), "Start", 0);
-                    if (m != null && Invoke(m, mb, null) is IEnumerator e) StartCoroutine(mb, e, "Start");
+                    if (m != null && Invoke(m, mb, null) is IEnumerator e) StartCoroutine(mb, e);
                 }
             }
         }
@@ -301,16 +292,15 @@ namespace UnityEngine
 
         static void ApplyDestroys()
         {
-            var due = destroys.FindAll(d => d.at <= time + Eps);
-            destroys.RemoveAll(d => d.at <= time + Eps);
-            foreach (var d in due) Object.DestroyImmediate(d.obj);
+            var due = destroys;
+            destroys = new List<Object>();
+            foreach (var d in due) Object.DestroyImmediate(d);
         }
 
         public static void Frame()
         {
             frameCount++;
-            time += Step * timeScale;
-            unscaledTime += Step;
+            time += Step;
             RunSceneOps();
             Input.NextFrame();
             RunStarts();
@@ -329,7 +319,7 @@ namespace UnityEngine
         {
             var ops = sceneOps.ToArray();
             sceneOps.Clear();
-            foreach (var op in ops) if (!op.load) { UnloadNow(op.name, op.index); op.op.Done(); }
+            foreach (var op in ops) if (!op.load) UnloadNow(op.index);
             foreach (var op in ops) if (op.load) LoadNow(op.name, op.index, op.mode);
         }
 
@@ -351,7 +341,7 @@ namespace UnityEngine
             var oldActive = activeScene;
             if (mode == LoadSceneMode.Single)
                 foreach (var s in scenes.ToArray()) UnloadScene(s, false);
-            var data = new SceneData { name = sceneName, buildIndex = entry.index, loaded = true };
+            var data = new SceneData { name = sceneName, buildIndex = entry.index };
             scenes.Add(data);
             if (mode == LoadSceneMode.Single || activeScene == null) activeScene = data;
             bool wasBuilding = building;
@@ -364,9 +354,9 @@ namespace UnityEngine
             if (oldActive != activeScene) SceneManager.RaiseActiveChanged(new Scene(oldActive), new Scene(activeScene));
         }
 
-        static void UnloadNow(string name, int index)
+        static void UnloadNow(int index)
         {
-            var s = scenes.Find(d => name != null ? d.name == name : d.buildIndex == index);
+            var s = scenes.Find(d => d.buildIndex == index);
             if (s != null) UnloadScene(s, true);
         }
 
@@ -374,7 +364,6 @@ namespace UnityEngine
         {
             foreach (var go in objects.ToArray())
                 if (!go.destroyed && go.sceneData == s && go.transform.parentT == null) DestroyNow(go);
-            s.loaded = false;
             scenes.Remove(s);
             var oldActive = activeScene;
             if (activeScene == s) activeScene = scenes.Count > 0 ? scenes[0] : null;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): JsonUtility — ToJson / FromJson / FromJsonOverwrite over the fields
+// Stand-in for the Unity engine (UnityEngine): JsonUtility — ToJson / FromJson over the fields
 // Unity serializes (public or [SerializeField]; numbers, bools, strings, enums as numbers, arrays, List<T>, nested
 // classes and structs).
 using System;
@@ -13,25 +13,18 @@ namespace UnityEngine
 {
     public static partial class JsonUtility
     {
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
             var sb = new StringBuilder();
-            WriteObject(sb, obj, prettyPrint, 0);
+            WriteObject(sb, obj, 0);
             return sb.ToString();
         }
 
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrEmpty(json)) return type.IsValueType ? Activator.CreateInstance(type) : null;
-            var obj = Activator.CreateInstance(type, true);
-            using (var doc = JsonDocument.Parse(json)) return ReadObject(doc.RootElement, obj);
-        }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            using (var doc = JsonDocument.Parse(json)) ReadObject(doc.RootElement, objectToOverwrite);
+            if (string.IsNullOrEmpty(json)) return default;
+            using (var doc = JsonDocument.Parse(json)) return (T)ReadObject(doc.RootElement, Activator.CreateInstance(typeof(T), true));
         }
 
         static IEnumerable<FieldInfo> Fields(Type t)
@@ -50,12 +43,7 @@ namespace UnityEngine
         }
 
         // ---- writing ----
-        static void Indent(StringBuilder sb, bool pretty, int depth)
-        {
-            if (pretty) sb.Append('\n').Append(' ', depth * 4);
-        }
-
-        static void WriteObject(StringBuilder sb, object obj, bool pretty, int depth)
+        static void WriteObject(StringBuilder sb, object obj, int depth)
         {
             sb.Append('{');
             bool first = true;
@@ -63,16 +51,14 @@ namespace UnityEngine
             {
                 if (!first) sb.Append(',');
                 first = false;
-                Indent(sb, pretty, depth + 1);
                 WriteString(sb, f.Name);
-                sb.Append(pretty ? ": " : ":");
-                WriteValue(sb, f.GetValue(obj), f.FieldType, pretty, depth + 1);
+                sb.Append(':');
+                WriteValue(sb, f.GetValue(obj), f.FieldType, depth + 1);
             }
-            if (!first) Indent(sb, pretty, depth);
             sb.Append('}');
         }
 
-        static void WriteValue(StringBuilder sb, object v, Type t, bool pretty, int depth)
+        static void WriteValue(StringBuilder sb, object v, Type t, int depth)
         {
             if (t == typeof(string)) WriteString(sb, (string)v ?? "");
             else if (t == typeof(bool)) sb.Append((bool)v ? "true" : "false");
@@ -89,13 +75,11 @@ namespace UnityEngine
                     foreach (var e in (IList)v)
                     {
                         if (n++ > 0) sb.Append(',');
-                        Indent(sb, pretty, depth + 1);
-                        WriteValue(sb, e, et, pretty, depth + 1);
+                        WriteValue(sb, e, et, depth + 1);
                     }
-                if (n > 0) Indent(sb, pretty, depth);
                 sb.Append(']');
             }
-            else if (v != null || depth < 10) WriteObject(sb, v ?? Activator.CreateInstance(t, true), pretty, depth);
+            else if (v != null || depth < 10) WriteObject(sb, v ?? Activator.CreateInstance(t, true), depth);
             else sb.Append("{}");
         }
 

@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine (UnityEngine): Object — name, Destroy, DestroyImmediate, Instantiate (clones the
-// object tree with its components' serialized field values), DontDestroyOnLoad, FindObjectOfType, and the
-// null checks that treat destroyed objects as null.
+// Stand-in for the Unity engine (UnityEngine): Object — name, Destroy, DestroyImmediate, Instantiate (clones a
+// GameObject tree with its components' serialized field values), and the null checks that treat destroyed objects
+// as null.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,13 +12,10 @@ namespace UnityEngine
     {
         string objName;
         internal bool destroyed;
-        static int nextId;
-        readonly int id = ++nextId;
 
         public string name { get => GetName(); set => SetName(value); }
         internal virtual string GetName() => objName;
         internal virtual void SetName(string value) { objName = value; }
-        public int GetInstanceID() => id;
         public override string ToString() => IsNull(this) ? "null" : name + " (" + GetType().FullName + ")";
 
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -31,11 +28,10 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
 
         // ---- destroy ----
-        public static void Destroy(Object obj) => Destroy(obj, 0);
-        public static void Destroy(Object obj, float t)
+        /// <summary>Takes effect at the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
-            if (IsNull(obj)) return;
-            Engine.destroys.Add((obj, Engine.time + t));
+            if (!IsNull(obj)) Engine.destroys.Add(obj);
         }
         public static void DestroyImmediate(Object obj)
         {
@@ -43,51 +39,13 @@ namespace UnityEngine
             else if (obj is Component c) Engine.DestroyNow(c);
             else if (!ReferenceEquals(obj, null)) obj.destroyed = true;
         }
-        public static void DontDestroyOnLoad(Object obj)
-        {
-            GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
-            if (IsNull(go)) return;
-            go = go.transform.root.gameObject;
-            go.SetScene(Engine.dontDestroyScene);
-        }
-
-        // ---- find ----
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            var all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var list = new List<T>();
-            foreach (var go in Engine.objects.ToArray())
-            {
-                if (go.destroyed || !go.activeInHierarchy) continue;
-                if (go is T g) list.Add(g);
-                foreach (var c in go.comps) if (c is T t) list.Add(t);
-            }
-            return list.ToArray();
-        }
 
         // ---- instantiate ----
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-            => (T)Clone(original, parent, worldPositionStays, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => (T)Clone(original, null, false, (position, rotation));
-        public static Object Instantiate(Object original) => Clone(original, null, false, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)(Object)Clone(original as GameObject);
 
-        static Object Clone(Object original, Transform parent, bool worldStays, (Vector3, Quaternion)? pose)
+        static GameObject Clone(GameObject src)
         {
-            if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original is Component oc ? oc.gameObject : original as GameObject;
-            if (src == null)
-            {
-                var copy = (Object)original.MemberwiseClone();
-                copy.objName = original.objName + "(Clone)";
-                return copy;
-            }
+            if (IsNull(src)) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component, Component)>();
             bool building = Engine.building;
@@ -97,14 +55,12 @@ namespace UnityEngine
             {
                 root = CopyTree(src, null, map, pairs);
                 root.name = src.name + "(Clone)";
-                if (parent != null) root.transform.SetParent(parent, worldStays);
-                if (pose.HasValue) { root.transform.position = pose.Value.Item1; root.transform.rotation = pose.Value.Item2; }
                 foreach (var (from, to) in pairs) CopyFields(from, to, map);
             }
             finally { Engine.building = building; }
             if (building) foreach (var (_, to) in pairs) Engine.built.Add(to);
             else if (root.activeInHierarchy) Engine.Activate(root);
-            return original is Component ? (Object)map[original] : root;
+            return root;
         }
 
         static GameObject CopyTree(GameObject src, Transform parent, Dictionary<object, object> map, List<(Component, Component)> pairs)

@@ -12,11 +12,8 @@ namespace UnityEngine
     {
         static string Text(object m) => m == null ? "Null" : m.ToString();
         public static void Log(object message) => Host.Out.WriteLine(Text(message));
-        public static void Log(object message, Object context) => Log(message);
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Log(message);
-        public static void LogException(Exception e) => Log(e);
     }
 
     public static partial class Application
@@ -25,8 +22,6 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage => Host.Language;
         public static RuntimePlatform platform => Host.Platform;
         public static string version => Host.Version;
-        public static string persistentDataPath => Host.DataPath ?? "";
-        public static bool isPlaying => true;
         public static void OpenURL(string url) => Host.Out.WriteLine("OpenURL: " + url);
     }
 
@@ -38,13 +33,7 @@ namespace UnityEngine
 
     public static partial class Time
     {
-        public static float time => (float)Engine.time;
-        public static float deltaTime => Engine.Step * Engine.timeScale;
-        public static float unscaledTime => (float)Engine.unscaledTime;
-        public static float unscaledDeltaTime => Engine.Step;
-        public static float realtimeSinceStartup => (float)Engine.unscaledTime;
-        public static int frameCount => Engine.frameCount;
-        public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
+        public static float deltaTime => Engine.Step;
     }
 
     /// <summary>Mouse button 0 only, fed by Host.MouseDown/MouseMove/MouseUp; a press or release shows at the next frame.</summary>
@@ -78,18 +67,9 @@ namespace UnityEngine
         }
     }
 
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-    }
+    public enum SystemLanguage { English, Japanese }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor
-    }
+    public enum RuntimePlatform { IPhonePlayer, Android }
 
     [AttributeUsage(AttributeTargets.All)]
     public sealed class SerializeField : Attribute { }
@@ -109,10 +89,8 @@ namespace UnityEngine
         static Dictionary<string, object> prefs = new Dictionary<string, object>();
 
         public static void SetInt(string key, int value) => prefs[key] = value;
-        public static void SetFloat(string key, float value) => prefs[key] = value;
         public static void SetString(string key, string value) => prefs[key] = value ?? "";
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteKey(string key) => prefs.Remove(key);
@@ -121,7 +99,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -134,7 +111,6 @@ namespace UnityEngine
             foreach (var kv in prefs)
             {
                 if (kv.Value is int i) s.ints[kv.Key] = i;
-                else if (kv.Value is float f) s.floats[kv.Key] = f;
                 else s.strings[kv.Key] = (string)kv.Value;
             }
             Directory.CreateDirectory(Host.DataPath);
@@ -151,7 +127,6 @@ namespace UnityEngine
             if (FilePath == null || !File.Exists(FilePath)) return;
             var s = JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath));
             foreach (var kv in s.ints) prefs[kv.Key] = kv.Value;
-            foreach (var kv in s.floats) prefs[kv.Key] = kv.Value;
             foreach (var kv in s.strings) prefs[kv.Key] = kv.Value;
         }
     }

@@ -41,7 +41,6 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public int GetSiblingIndex() => parentT != null ? parentT.children.IndexOf(this) : 0;
         public void SetSiblingIndex(int index)
         {
             if (parentT == null) return;
@@ -49,9 +48,6 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
         }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
         /// <summary>A direct child by name (inactive ones too), or a path "a/b" of children.</summary>
         public Transform Find(string n)
@@ -73,7 +69,6 @@ namespace UnityEngine
         public Vector3 localPosition { get => pos; set => pos = value; }
         public Vector3 localScale { get => scale; set => scale = value; }
         public Vector3 localEulerAngles { get => Norm(euler); set => euler = value; }
-        public Quaternion localRotation { get => Quaternion.Euler(euler); set => euler = value.eulerAngles; }
 
         // ---- world values ----
         public Vector3 position
@@ -87,17 +82,10 @@ namespace UnityEngine
             get => Norm(WorldEuler());
             set => euler = parentT == null ? value : value - parentT.WorldEuler();
         }
-        public Quaternion rotation { get => Quaternion.Euler(WorldEuler()); set => eulerAngles = value.eulerAngles; }
         public Vector3 lossyScale => parentT == null ? scale : Vector3.Scale(parentT.lossyScale, scale);
 
         public Vector3 TransformPoint(Vector3 p) => World().Apply(p);
         public Vector3 InverseTransformPoint(Vector3 p) => World().Inverse().Apply(p);
-        public Vector3 TransformDirection(Vector3 d) => Rot(WorldEuler()).Apply(d);
-
-        public void Translate(Vector3 d) => localPosition += d;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 e) => euler += e;
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         static Vector3 Norm(Vector3 e) => new Vector3(Mathf.Repeat(e.x, 360), Mathf.Repeat(e.y, 360), Mathf.Repeat(e.z, 360));
 
