@@ -62,11 +62,6 @@ public static class Areas
         return c;
     }
 
-    static ParticleSystem Particle(string name, Transform parent, bool active = true)
-    {
-        return Obj(name, parent, active: active).AddComponent<ParticleSystem>();
-    }
-
     static SPArray Course(bool all)
     {
         var sp = new SPArray { anlockLv = new[] { true, all, all }, stage = new StageProgress[3] };

@@ -195,11 +195,6 @@ public static class GameScene
         return items;
     }
 
-    static ParticleSystem Particle(string name, Transform parent)
-    {
-        return Obj(name, parent).AddComponent<ParticleSystem>();
-    }
-
     static Transform T(string path)
     {
         var go = Find(path);

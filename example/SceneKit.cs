@@ -1,7 +1,5 @@
 // Helpers with which the example's scene builders make the objects that the engine's scenes would hold,
 // set their inspector values and wire each button's onClick.
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class SceneKit
@@ -55,27 +53,19 @@ public static class SceneKit
     /// <summary>The object at a path "A/B/C" from the scene roots, active or not; null when there is none.</summary>
     public static GameObject Find(string path)
     {
-        string[] parts = path.Split('/');
+        int slash = path.IndexOf('/');
         foreach (var root in Host.Roots())
         {
-            if (root.name != parts[0]) continue;
-            Transform t = root.transform;
-            for (int i = 1; i < parts.Length && t != null; i++) t = t.Find(parts[i]);
+            if (root.name != (slash < 0 ? path : path.Substring(0, slash))) continue;
+            Transform t = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
             if (t != null) return t.gameObject;
         }
         return null;
     }
 
-    public static T[] Array<T>(params T[] items) { return items; }
-
-    public static List<T> Children<T>(Transform parent) where T : Component
+    /// <summary>A particle system (not drawn) on a new object.</summary>
+    public static ParticleSystem Particle(string name, Transform parent, bool active = true)
     {
-        var list = new List<T>();
-        for (int i = 0; i < parent.childCount; i++)
-        {
-            var c = parent.GetChild(i).GetComponent<T>();
-            if (c != null) list.Add(c);
-        }
-        return list;
+        return Obj(name, parent, active: active).AddComponent<ParticleSystem>();
     }
 }
