@@ -11,22 +11,6 @@ public class GardenTests : TestKit
 {
     // ---------------- setup ----------------
 
-    /// <summary>A data folder where every tutorial is done and the player has `coins` coins; leaves the title.</summary>
-    void Ready(int coins)
-    {
-        Boot();
-        foreach (var k in new[] { "PAZZLE_TUTORIAL", "BOXOPEN_TUTORIAL", "MAKEOVER_TUTORIAL", "ROCK_TUTORIAL" }) PlayerPrefs.SetInt(k, 0);
-        PlayerPrefs.SetInt("PLAYER_COINS", coins);
-        PlayerPrefs.Save();
-        Reboot();
-    }
-
-    void Reboot()
-    {
-        Restart();
-        Run("tap Title");
-    }
-
     /// <summary>Opens n single boxes and goes home. Seed 1 draws items 2, 1, 4, 7, 6, 4, 3, 8, 1, 6; seed 18 items 1, 2, 3 in some order.</summary>
     void OpenBoxes(int n, int seed = 1)
     {
@@ -39,15 +23,13 @@ public class GardenTests : TestKit
     /// <summary>Plays course 1 easy 1 (two dominoes) through its how-to pages and the first-clear tutorial, then goes home.</summary>
     void ClearFirstStage()
     {
-        Run("tap Course1", "tap Easy1", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Close", "wait 2",
-            "touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3",
+        PlayFirstStage();
+        Run("touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3",
             "tap Next", "tap Next", "tap Clear/Btns/NextStage", "wait 2", "tap Stage/Btns/Back", "tap Stage/Back");
     }
 
     /// <summary>Closes the make-over page with edits made (from the top menu) and answers the save dialog.</summary>
     void LeaveGarden(bool save) { Run("tap MakeOver/Close", save ? "tap Save/Yes" : "tap Save/No"); }
-
-    string Look(string name) { return Run("look " + name); }
 
     /// <summary>Whether the home menu (which must be on screen) shows the badge on that button.</summary>
     bool HomeBadge(string button)
@@ -65,7 +47,7 @@ public class GardenTests : TestKit
     [Fact]
     public void OneBoxTakesItsPriceAndGivesAnItem()
     {
-        Ready(1000);
+        Home(1000);
         UnityEngine.Random.InitState(1);
         Run("tap BoxOpen", "tap Select01", "wait 1");
         Assert.Equal(800, Coins);
@@ -87,7 +69,7 @@ public class GardenTests : TestKit
     [Fact]
     public void TenBoxesGiveTenItemsEachShown()
     {
-        Ready(3000);
+        Home(3000);
         Run("tap BoxOpen", "tap Select10", "wait 2");
         var boxes = Look("Box10");
         Assert.Equal(10, Count(boxes, "sprite box_open"));
@@ -99,7 +81,7 @@ public class GardenTests : TestKit
     [Fact]
     public void BoxPageClosesBackToTheChoiceThenHomeAndReopensWithThePriceChecked()
     {
-        Ready(300);
+        Home(300);
         Run("tap BoxOpen", "tap Select01");
         Assert.Contains("refused", Run("tap Box/Close"));     // not while the box opens
         Assert.Equal(100, Coins);
@@ -123,7 +105,7 @@ public class GardenTests : TestKit
     [Fact]
     public void PutAnItemLowersItsCountAndSavingKeepsIt()
     {
-        Ready(1000);
+        Home(1000);
         OpenBoxes(2);
         Run("tap Build", "tap Menu/Put", "tap Item1");
         Assert.Contains("CountLB: \"1\"", Look("Put/Selected"));
@@ -133,7 +115,7 @@ public class GardenTests : TestKit
         Run("tap MakeOver/Close", "tap MakeOver/Close");
         LeaveGarden(save: true);
 
-        Reboot();
+        RestartHome();
         Assert.Contains("Place0/Place0Btn/Item: sprite top_plant1", Look("Fields/0/Place0"));
         Run("tap Build", "tap Menu/Put");
         Assert.Contains("Item1/Count: \"0\"", Look("Item1"));
@@ -142,7 +124,7 @@ public class GardenTests : TestKit
     [Fact]
     public void LeavingWithoutSavingUndoesTheEdits()
     {
-        Ready(1000);
+        Home(1000);
         OpenBoxes(2);
         Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Place0Btn", "tap MakeOver/Close", "tap MakeOver/Close");
         LeaveGarden(save: false);
@@ -152,14 +134,14 @@ public class GardenTests : TestKit
         Run("tap MakeOver/Close", "tap Menu/Put");
         Assert.Contains("Item1/Count: \"1\"", Look("Item1"));
 
-        Reboot();
+        RestartHome();
         Assert.DoesNotContain("Place0/Place0Btn/Item", Look("Fields/0/Place0"));
     }
 
     [Fact]
     public void MoveAnItemToAFreePlaceThenSwapTwo()
     {
-        Ready(1000);
+        Home(1000);
         OpenBoxes(2);
         Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Place0Btn", "tap MakeOver/Close", "tap MakeOver/Close",
             "tap Menu/Move", "tap Place0/Place0Btn", "tap Place1/Place1Btn");
@@ -178,7 +160,7 @@ public class GardenTests : TestKit
     [Fact]
     public void PutAwayOneItemThenAllOnTheFieldShownOnly()
     {
-        Ready(1200);
+        Home(1200);
         OpenBoxes(3);   // items 2, 1, 4
         Run("tap Build", "tap Menu/Put", "tap Item1", "tap Place0/Place0Btn", "tap MakeOver/Close", "tap Item2", "tap Place1/Place1Btn",
             "tap MakeOver/Close", "tap MakeOver/Close", "tap Menu/Clean", "tap Place0/Place0Btn");
@@ -199,7 +181,7 @@ public class GardenTests : TestKit
     [Fact]
     public void CopyAnItemForCoins()
     {
-        Ready(1000);
+        Home(1000);
         OpenBoxes(1);   // item 2
         Run("tap Build", "tap Menu/Copy", "tap Item2");
         var dialog = Look("Contents/Copy");
@@ -215,7 +197,7 @@ public class GardenTests : TestKit
     [Fact]
     public void CopyDialogRefusesYesWithTooFewCoins()
     {
-        Ready(200);
+        Home(200);
         OpenBoxes(1);   // item 2, no coins left
         Run("tap Build", "tap Menu/Copy", "tap Item2");
         Assert.Contains("Copy/Yes: [button, disabled]", Look("Contents/Copy"));
@@ -228,7 +210,7 @@ public class GardenTests : TestKit
     [Fact]
     public void PutRefusesAnItemWithNoneLeftAndTheRocks()
     {
-        Ready(200);
+        Home(200);
         OpenBoxes(1);   // one item 2
         Run("tap Build", "tap Menu/Put", "tap Item2", "tap Place0/Place0Btn", "tap Place1/Place1Btn");
         Assert.DoesNotContain("Place1/Place1Btn/Item", Look("Fields/0/Place1"));
@@ -241,7 +223,7 @@ public class GardenTests : TestKit
     [Fact]
     public void HelpTextFollowsTheMenuShown()
     {
-        Ready(0);
+        Home(0);
         Run("tap Build");
         var menus = new[] { null, "Put", "Move", "Clean", "Copy" };
         var texts = new[] { "庭を編集できます。", "庭におくアイテムを選びましょう。", "設置中のアイテムを移動させることができます。",
@@ -266,7 +248,7 @@ public class GardenTests : TestKit
     [Fact]
     public void BreakARockForCoinsThePickPlaysAndThePlaceStaysFree()
     {
-        Ready(1000);
+        Home(1000);
         Run("tap Rock0/Rock0Btn");
         var dialog = Look("Contents/Rock");
         Assert.Contains("Coin: [button]", dialog);
@@ -283,7 +265,7 @@ public class GardenTests : TestKit
         Assert.Contains("Rock0/Rock0Btn: [button, disabled]", Look("Fields/0/Rock0"));
         Assert.DoesNotContain("top_rock", Look("Fields/0/Rock0"));
 
-        Reboot();
+        RestartHome();
         Assert.Equal(0, Field<int[]>(MakeOver.Instance, "placeDatas")[2]);
         Assert.DoesNotContain("top_rock", Look("Fields/0/Rock0"));
         Assert.Contains("refused", Run("tap Rock0/Rock0Btn"));
@@ -292,7 +274,7 @@ public class GardenTests : TestKit
     [Fact]
     public void BreakARockForAMovie()
     {
-        Ready(0);
+        Home(0);
         Run("tap Build", "tap Rock0/Rock0Btn", "tap Rock/Movie");
         Assert.DoesNotContain("top_rock", Look("Fields/0/Rock0"));
         Assert.Equal(0, Field<int[]>(MakeOver.Instance, "placeDatas")[2]);
@@ -302,7 +284,7 @@ public class GardenTests : TestKit
     [Fact]
     public void RockDialogTurnsOffWhatCannotBePaid()
     {
-        Ready(99);
+        Home(99);
         AdfurikunMovieRewardUtility.Enabled = false;
         Advertisement.Enabled = false;
         Run("tap Rock0/Rock0Btn");
@@ -319,7 +301,7 @@ public class GardenTests : TestKit
     [Fact]
     public void AFailedMovieLeavesTheRock()
     {
-        Ready(0);
+        Home(0);
         AdfurikunMovieRewardUtility.FailNext = true;
         Run("tap Rock0/Rock0Btn", "tap Rock/Movie", "wait 1");
         Assert.Contains("top_rock", Look("Fields/0/Rock0"));
@@ -338,10 +320,10 @@ public class GardenTests : TestKit
     [Fact]
     public void ACourseClearOpensItsStoryWhichIsReadLineByLineOnce()
     {
-        Ready(0);
+        Home(0);
         ClearFirstStage();
         Assert.True(HomeBadge("Story"));
-        Reboot();   // still unread
+        RestartHome();   // still unread
         Assert.True(HomeBadge("Story"));
 
         Run("tap Story");
@@ -366,7 +348,7 @@ public class GardenTests : TestKit
         Run("tap Story/Back");
         Assert.False(HomeBadge("Story"));
 
-        Reboot();
+        RestartHome();
         Assert.False(HomeBadge("Story"));
         Run("tap Story");
         Assert.DoesNotContain("PazzleStory1/New", Look("Pages/Story"));
@@ -375,7 +357,7 @@ public class GardenTests : TestKit
     [Fact]
     public void AnItemStoryOpensOnlyWhenAllItsItemsAreOwned()
     {
-        Ready(1000);
+        Home(1000);
         OpenBoxes(3, seed: 18);   // items 1, 2 and one item 3 (of the two the second story wants)
         Assert.True(HomeBadge("Story"));
         Run("tap Story");
@@ -401,7 +383,7 @@ public class GardenTests : TestKit
     [Fact]
     public void TheHomeStoryBadgeStaysWhileEitherListHasAnUnreadStory()
     {
-        Ready(1000);
+        Home(1000);
         OpenBoxes(2);
         ClearFirstStage();
         Run("tap Story", "tap PazzleStory1/Watch", "tap View/Next", "tap View/Next", "tap View/Next");
@@ -419,7 +401,7 @@ public class GardenTests : TestKit
     [Fact]
     public void AReachedChallengePaysItsRewardOnce()
     {
-        Ready(1000);
+        Home(1000);
         Assert.False(HomeBadge("Challenge"));
         OpenBoxes(2);   // two kinds of item
         Assert.True(HomeBadge("Challenge"));
@@ -437,7 +419,7 @@ public class GardenTests : TestKit
         Run("tap Challenge/Back");
         Assert.False(HomeBadge("Challenge"));
 
-        Reboot();
+        RestartHome();
         Assert.Equal(before + 200, Coins);
         Assert.False(HomeBadge("Challenge"));
         Run("tap Challenge");
@@ -447,7 +429,7 @@ public class GardenTests : TestKit
     [Fact]
     public void AStageClearReachesTheClearAndCoinChallengesAndAHintRewardGivesHints()
     {
-        Ready(0);
+        Home(0);
         ClearFirstStage();
         Run("tap Challenge");
         var page = Look("Pages/Challenge");
@@ -465,10 +447,10 @@ public class GardenTests : TestKit
     [Fact]
     public void OnlyHintsPaidForOrWatchedCountAndTheMovieCountsToo()
     {
-        Ready(0);
+        Home(0);
         var lbs = Field<UILabel[]>(Quest.Instance, "questLBs");
-        Run("tap Course1", "tap Easy1", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Close", "wait 2",
-            "tap Btns/Hint");   // the free hint
+        PlayFirstStage();
+        Run("tap Btns/Hint");   // the free hint
         Assert.Equal("0/1", lbs[1].text);
         Run("tap Btns/Hint", "tap Hint/Yes", "wait 1");   // no hint items: a movie
         Assert.Equal("1/1", lbs[1].text);
@@ -478,7 +460,7 @@ public class GardenTests : TestKit
     [Fact]
     public void TheItemChallengeCountsKindsNotCopies()
     {
-        Ready(3000);
+        Home(3000);
         Run("tap BoxOpen", "tap Select10", "wait 2");
         int kinds = Items.Count(s => s.owned > 0);
         Assert.True(kinds < 10);

@@ -7,26 +7,9 @@ using Xunit;
 
 public class HomeTests : TestKit
 {
-    const string AllTutorials = "PAZZLE_TUTORIAL BOXOPEN_TUTORIAL MAKEOVER_TUTORIAL ROCK_TUTORIAL";
-
     static AppManager App => AppManager.Instance;
     static AudioSource Source(string name) => Field<AudioSource>(Sound.instance, name);
     static AdfurikunUtility Ads => AdfurikunUtility.instance;
-
-    /// <summary>A returning player: the given tutorials done and the coins saved; boots again and taps the title.
-    /// Returns what the boot printed.</summary>
-    string Home(int coins = 0, string done = AllTutorials, int width = 750, int height = 1334)
-    {
-        Boot();
-        foreach (var k in done.Split(' ', StringSplitOptions.RemoveEmptyEntries)) PlayerPrefs.SetInt(k, 0);
-        PlayerPrefs.SetInt("PLAYER_COINS", coins);
-        Game.Run("quit");
-        string boot = Boot(width, height);
-        Run("tap Title");
-        return boot;
-    }
-
-    void RestartHome() { Restart(); Run("tap Title"); }
 
     bool Shows(string name) => !Run("look " + name).Contains("no such object");
 
@@ -46,8 +29,9 @@ public class HomeTests : TestKit
     void ClearFirstStage()
     {
         Boot();
-        Run("tap Title", "tap Course1", "tap Easy1", "tap Next", "tap Next", "tap Next", "tap HowTo/Bottom/Close", "wait 3",
-            "touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3");
+        Run("tap Title");
+        PlayFirstStage();
+        Run("touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3");
     }
 
     void BoxTutorial()
@@ -63,7 +47,7 @@ public class HomeTests : TestKit
     {
         Boot();
         Assert.Contains("TitleScreen/Title: [button]", Run("look TitleScreen"));
-        UICamera.Tap(Look.Find("Title")[0]);
+        UICamera.Tap(global::Look.Find("Title")[0]);
         Host.RunFrames(3);
         Assert.Contains("LoadingSP: sprite common_loading", Run("look Loading"));
         Host.RunSeconds(1);
@@ -291,9 +275,9 @@ public class HomeTests : TestKit
         Assert.Contains("Adfurikun addCustomSizeAd example-banner 30,725", boot);
         Assert.DoesNotContain("AdSetting", boot);
         Assert.True(Ads.customShown);
-        Assert.Equal(-90, Look.Find("CoinFrame")[0].GetComponent<UISprite>().topAnchor.absolute);
-        Assert.Equal(-90, Look.Find("UI/Setting")[0].GetComponent<UISprite>().topAnchor.absolute);
-        Assert.Equal(60, Look.Find("MenuBar")[0].GetComponent<UISprite>().bottomAnchor.absolute);
+        Assert.Equal(-90, global::Look.Find("CoinFrame")[0].GetComponent<UISprite>().topAnchor.absolute);
+        Assert.Equal(-90, global::Look.Find("UI/Setting")[0].GetComponent<UISprite>().topAnchor.absolute);
+        Assert.Equal(60, global::Look.Find("MenuBar")[0].GetComponent<UISprite>().bottomAnchor.absolute);
         Run("tap Menu/Shop");
         Assert.False(Ads.customShown);
         Run("tap ShopPage/Back");

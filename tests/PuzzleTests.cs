@@ -375,8 +375,6 @@ public class PuzzleTests : TestKit
 
     // ---- moves ----
 
-    string Look(string name) { return Run("look " + name); }
-
     void Move(string from, string to) { Run("touch " + from, "drag " + to, "release"); }
 
     static PazzleFrame Frame() { return Field<PazzleFrame>(Pazzle.Instance, "frame"); }
@@ -395,7 +393,8 @@ public class PuzzleTests : TestKit
     void FirstStage()
     {
         Boot();
-        Run("tap Title", "tap Course1", "tap Easy1", "tap Next", "tap Next", "tap Next", "tap Close", "wait 2");
+        Run("tap Title");
+        PlayFirstStage();
     }
 
     /// <summary>FirstStage cleared, through the first-clear tutorial and its "next": easy 2 (B) in play, 1010 coins.</summary>

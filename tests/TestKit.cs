@@ -36,6 +36,32 @@ public abstract class TestKit : IDisposable
 
     protected static T Field<T>(object target, string name) { return (T)Host.Get(target, name); }
 
+    protected string Look(string name) { return Run("look " + name); }
+
+    protected const string AllTutorials = "PAZZLE_TUTORIAL BOXOPEN_TUTORIAL MAKEOVER_TUTORIAL ROCK_TUTORIAL";
+
+    /// <summary>A returning player: the given tutorials done and the coins saved; boots again and taps the title.
+    /// Returns what the boot printed.</summary>
+    protected string Home(int coins = 0, string done = AllTutorials, int width = 750, int height = 1334)
+    {
+        Boot();
+        foreach (var k in done.Split(' ', StringSplitOptions.RemoveEmptyEntries)) PlayerPrefs.SetInt(k, 0);
+        PlayerPrefs.SetInt("PLAYER_COINS", coins);
+        Game.Run("quit");
+        string boot = Boot(width, height);
+        Run("tap Title");
+        return boot;
+    }
+
+    /// <summary>Quits, boots again on the same data folder and taps the title.</summary>
+    protected void RestartHome() { Restart(); Run("tap Title"); }
+
+    /// <summary>From home: course 1 easy 1 (two dominoes) through its how-to pages and the cut-in, in play.</summary>
+    protected void PlayFirstStage()
+    {
+        Run("tap Course1", "tap Easy1", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Close", "wait 2");
+    }
+
     public void Dispose()
     {
         try { Directory.Delete(Data, true); } catch (IOException) { }
