@@ -61,7 +61,7 @@ public class Pazzle : MonoBehaviour {
 
 
     [SerializeField] private int clearBonusCount;
-    private int clearCoin;
+    private int clearLv;
     [SerializeField] private int nextStageAds;
 
 
@@ -633,6 +633,7 @@ public class Pazzle : MonoBehaviour {
         if (firstClearFlag && spArray[selectCourse].ConfirmCorseClear()) {
             Debug.Log("コース初クリア");
             AppManager.Instance.AddCoin(AppValue.Instance.GetPazzleClearCoin(selectLv));
+            AppManager.Instance.UpdateCoinsEffect();
             yield return new WaitForSeconds(0.25f);
             courseClearMarks[selectCourse].SetActive(true);
             pazzleUI.CourseClearUI(ConfirmNextStage());
@@ -645,9 +646,9 @@ public class Pazzle : MonoBehaviour {
             pazzleUI.SetActiveClearParticle(true);
             yield return new WaitForSeconds(1.5f);
             pazzleUI.SetActiveClearParticle(false);
-            // ConfirmNextStage below may move selectLv on to the next level, so the coins of the level played are kept.
-            clearCoin = AppValue.Instance.GetPazzleClearCoin(selectLv);
-            pazzleUI.SetClearCoin(clearCoin);
+            // ConfirmNextStage below may move selectLv on to the next level, so the level played is kept for the coins and the bonus.
+            clearLv = selectLv;
+            pazzleUI.SetClearCoin(AppValue.Instance.GetPazzleClearCoin(clearLv));
 
             // Counts down to the next clear bonus and refills to CLEAR_BONUS_COUNT when it hits
             // zero.
@@ -662,12 +663,12 @@ public class Pazzle : MonoBehaviour {
             }
 
             // The very first clear overall runs the tutorial instead of paying coins here.
-            if (totalClearStage != 1) {
+            if (!firstClearFlag || totalClearStage != 1) {
                 pazzleUI.notTap.SetActive(true);
                 yield return new WaitForSeconds(0.25f);
                 pazzleUI.notTap.SetActive(false);
                 pazzleUI.SetActiveClearCoin(true);
-                AppManager.Instance.AddCoin(clearCoin);
+                AppManager.Instance.AddCoin(AppValue.Instance.GetPazzleClearCoin(clearLv));
                 AppManager.Instance.UpdateCoinsEffect();
             }else {
                 //チュート
@@ -688,8 +689,8 @@ public class Pazzle : MonoBehaviour {
     }
 
     private void OnClearBonusMovie() {
-        if (AppValue.Instance.GetPazzleBonusRetry(selectLv)) {
-            AppManager.Instance.AddCoin(clearCoin);
+        if (AppValue.Instance.GetPazzleBonusRetry(clearLv)) {
+            AppManager.Instance.AddCoin(AppValue.Instance.GetPazzleClearCoin(clearLv));
             AppManager.Instance.UpdateCoinsEffect();
             GameManager.Instance.common.showBonusDoubleDialog();
         } else {

@@ -321,9 +321,15 @@ public class HomeTests : TestKit
         Run("tap Next", "tap Clear/Btns/NextStage");
         Assert.Contains("loadedScene:Stage2 ", Output);
         Assert.Equal("", Run("look Tutorial"));
+        // a replay of the only stage cleared pays its clear coins, not the gift again
+        Run("wait 2", "tap Stage/Btns/Back", "wait 1", "tap Easy1", "wait 2");
+        Run("touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3");
+        Assert.Equal("", Run("look Tutorial"));
+        Assert.Contains("Clear/Coin/CoinLB: \"+10\"", Run("look Clear"));
+        Assert.Equal(1020, App.Coins);
         RestartHome();
         Assert.DoesNotContain("PazzleTutoStart", Output);
-        Assert.Equal(1010, App.Coins);
+        Assert.Equal(1020, App.Coins);
         Assert.Contains("Easy1/ClearSP", Run("tap Course1", "look Pages/Stage"));
     }
 

@@ -363,6 +363,7 @@ public class PuzzleTests : TestKit
         SolveA();
         Assert.Contains("CourseClear/Complete: \"COMPLETE\"", Look("Pazzle UI"));
         Assert.Equal(coins + 50, AppManager.Instance.Coins);
+        Assert.Contains("CoinFrame/CoinLB: \"" + (coins + 50) + "\"", Look("CoinLB"));
         Run("wait 2");
         var ui = Look("Pazzle UI");
         Assert.Contains("Clear/Btns/Back: [button]", ui);
