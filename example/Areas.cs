@@ -5,7 +5,7 @@
 //   stage page P/Stage (Stage): level pages P/Stage/Levels/0, /1, /2 with buttons Easy1..3, Normal1..3, Hard1..3,
 //     locks P/Stage/Levels/1/LockNormal, P/Stage/Levels/2/LockHard; P/Stage/LvPrev, LvNext, Back
 //   puzzle World/Pazzle (Pazzle), World/Pazzle/Root (pazzleRoot: Back, Pattern, Select/0..5 tray slots tagged SELECT);
-//     U (PazzleUI): U/Stage/StageLB, U/Stage/Btns/Hint (HintCount, HintBalloon), Reset, Retry, Back;
+//     U (PazzleUI): U/Stage/StageLB, U/Stage/Btns/Hint (HintCount, HintBalloon), Reset, Retry, Back, Debug (DebugClear);
 //     U/Clear (clear screen: Coin, Btns/NextStage, Btns/Retry, Btns/Back), U/Bonus/Challenge, U/Bonus/Leave, U/CourseClear, U/NotTap, U/CutIn,
 //     U/Stage/Talk (PazzleTalk)
 //   make-over P/MakeOver (MakeOver): Close, HelpBtn, Menu/Put (おく), Menu/Move (いどう), Menu/Copy (ふやす), Menu/Clean (しまう),
@@ -15,7 +15,7 @@
 //   places (PlaceObject, its button is the place name + "Btn", unique since the tutorial tells buttons by name): F/0/Place0, Place1, Rock0; F/0/1/Place3, Place4, PlaceObjBig (the big rock);
 //     F/0/2/Place6, Place7, Rock1 (field "1" and "2" move out of "0" as barricades go)
 //   challenge P/Challenge (Quest): Quest1..Quest5, Back; story P/Story (Story): PazzleTab, ItemTab, PazzleSv/PazzleStory1..2/Watch,
-//     ItemSv/ItemStory1..2/Watch, StoryView/View/Next, Back; box P/Box (Box): Select01, Select10, Close, Box, Box10/0..9
+//     ItemSv/ItemStory1..2/Watch, StoryView/View/Next, Back, DebugSP (OnDebugAnLock); box P/Box (Box): Select01, Select10, Close, Box, Box10/0..9
 //   badges (made in Finish): UI Root/Home/Menu/Challenge/Badge (Quest), UI Root/Home/Menu/Story/Badge (Story)
 using System;
 using System.Collections.Generic;
@@ -108,6 +108,7 @@ public static class Areas
         Btn("Reset", stageBtns.transform, pz, "OnResetPiece", -80, 0, "リセット");
         Btn("Retry", stageBtns.transform, pz, "OnRetryStage", 80, 0, "リトライ");
         Btn("Back", stageBtns.transform, pz, "OnBackStage", 240, 0, "もどる");
+        Btn("Debug", stageBtns.transform, pz, "DebugClear", 240, 120, "デバッグ");
 
         var background = Sprite("Background", ui.transform, "common_black", active: false);
         var clear = Obj("Clear", ui.transform, active: false);
@@ -387,11 +388,13 @@ public static class Areas
                 "label", Sprite("Clear", e.transform, "story_clear", 150, 0, false).gameObject,
                 "newMark", Sprite("New", e.transform, "story_new", -300, 0, false).gameObject);
         }
+        var debugSP = Sprite("DebugSP", t, "switch_off", 300, -560);
+        debugSP.gameObject.AddComponent<UIButton>().onClick.Add(new EventDelegate(s, "OnDebugAnLock"));
         Set(s, "pazzleTab", pTab, "itemTab", iTab, "tabLB", Label("TabLB", t, "", 0, 480), "pazzleSv", pSv, "itemSv", iSv,
             "pazzleStoryList", pList, "itemStoryList", iList,
             "pazzleBadge", Sprite("Badge", pTab.transform, "common_badge", 60, 30, false).gameObject,
             "itemBadge", Sprite("Badge", iTab.transform, "common_badge", 60, 30, false).gameObject,
-            "debugSP", Sprite("DebugSP", t, "switch_off", 300, -560));
+            "debugSP", debugSP);
         BackBtn(t);
 
         var sv = Obj("StoryView", t);

@@ -1,5 +1,6 @@
 // `look [NAME]`: what is on screen, one line an object with its path: label text, button (and whether enabled),
-// sprite name, the child a scroll view is centred on, and the world position of puzzle pieces, frame cells and tray slots.
+// sprite name, the child a scroll view is centred on, the world position of puzzle pieces, frame cells and tray slots,
+// and the world position and colour (r g b) of each sprite drawn in the world (blocks, stars, hint blocks).
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -40,14 +41,19 @@ public static class Look
         if (sp != null && !string.IsNullOrEmpty(sp.spriteName)) sb.Append(" sprite ").Append(sp.spriteName);
         var center = go.GetComponent<UICenterOnChild>();
         if (center != null && center.centeredObject != null) sb.Append(" centred on ").Append(center.centeredObject.name);
-        if (go.tag == "PIECE" || go.tag == "FRAME" || go.tag == "SELECT")
+        bool tagged = go.tag == "PIECE" || go.tag == "FRAME" || go.tag == "SELECT";
+        var sr = go.GetComponent<SpriteRenderer>();
+        if (tagged || sr != null)
         {
             var p = go.transform.position;
-            sb.Append(' ').Append(go.tag).Append(" at ").Append(p.x.ToString("0.##", CultureInfo.InvariantCulture))
-              .Append(' ').Append(p.y.ToString("0.##", CultureInfo.InvariantCulture));
+            if (tagged) sb.Append(' ').Append(go.tag);
+            sb.Append(" at ").Append(Number(p.x)).Append(' ').Append(Number(p.y));
+            if (sr != null) sb.Append(" colour ").Append(Number(sr.color.r)).Append(' ').Append(Number(sr.color.g)).Append(' ').Append(Number(sr.color.b));
         }
         return sb.ToString();
     }
+
+    static string Number(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
 
     public static string PathOf(GameObject go)
     {

@@ -1,5 +1,6 @@
 // The puzzle as a player plays it (issues 5 and 9): choosing a stage, moving, turning and flipping pieces, colours, hints,
 // clearing, unlocking levels and the clear bonus. Stage layouts and their solving moves: example/StageScenes.cs.
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -29,13 +30,13 @@ public class PuzzleTests : TestKit
         Assert.Contains("StageNumLB: \"1\"", cutIn);
         Assert.False(Pazzle.Instance.playFlag);
         Move(S0, "0 0");   // during the cut-in nothing moves
-        Assert.Equal("", Look("Moved"));
+        Assert.Equal("", PieceLines("Moved"));
         Run("wait 2");
         Assert.True(Pazzle.Instance.playFlag);
         Assert.Equal("no such object\n", Look("CutIn"));
         Assert.Contains("HintCount: \"FREE\"", Look("Btns/Hint"));
         Move(S0, "0 0");
-        Assert.Equal("Moved/0: PIECE at 0 0\n", Look("Moved"));
+        Assert.Equal("Moved/0: PIECE at 0 0\n", PieceLines("Moved"));
     }
 
     [Fact]
@@ -43,17 +44,17 @@ public class PuzzleTests : TestKit
     {
         FirstStage();
         Move(S0, "0 0");
-        Assert.Equal("Moved/0: PIECE at 0 0\n", Look("Moved"));
-        Assert.Equal("Pieces/1: PIECE at -1.6 -3.5\n", Look("Pieces"));   // the rest of the tray moves up
+        Assert.Equal("Moved/0: PIECE at 0 0\n", PieceLines("Moved"));
+        Assert.Equal("Pieces/1: PIECE at -1.6 -3.5\n", PieceLines("Pieces"));   // the rest of the tray moves up
         Move("0 0", S1);
-        Assert.Equal("Pieces/1: PIECE at -1.6 -3.5\nPieces/0: PIECE at 0 -3.5\n", Look("Pieces"));
+        Assert.Equal("Pieces/1: PIECE at -1.6 -3.5\nPieces/0: PIECE at 0 -3.5\n", PieceLines("Pieces"));
         Assert.Equal(0.4f, Piece(0).transform.localScale.x, 3);
         Move(S1, S0);
-        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\nPieces/1: PIECE at 0 -3.5\n", Look("Pieces"));
+        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\nPieces/1: PIECE at 0 -3.5\n", PieceLines("Pieces"));
         Move(S1, "0 1");
         Run("tap Reset");
-        Assert.Equal("", Look("Moved"));
-        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\nPieces/1: PIECE at 0 -3.5\n", Look("Pieces"));
+        Assert.Equal("", PieceLines("Moved"));
+        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\nPieces/1: PIECE at 0 -3.5\n", PieceLines("Pieces"));
     }
 
     [Fact]
@@ -168,12 +169,12 @@ public class PuzzleTests : TestKit
     {
         FirstStage();
         Move(S0, "1 0");   // its second block would be on (2, 0)
-        Assert.Equal("", Look("Moved"));
-        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\nPieces/1: PIECE at 0 -3.5\n", Look("Pieces"));
+        Assert.Equal("", PieceLines("Moved"));
+        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\nPieces/1: PIECE at 0 -3.5\n", PieceLines("Pieces"));
         Assert.Equal(0.4f, Piece(0).transform.localScale.x, 3);
         Move(S0, "0 0");
         Move("0 0", "1 1");   // from the frame: back to (0, 0)
-        Assert.Equal("Moved/0: PIECE at 0 0\n", Look("Moved"));
+        Assert.Equal("Moved/0: PIECE at 0 0\n", PieceLines("Moved"));
     }
 
     [Fact]
@@ -208,7 +209,7 @@ public class PuzzleTests : TestKit
         SolveB();
         Next();   // layout C
         Move(S0, "0 0");   // unflipped, (-1, 1) is off the cells
-        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\n", Look("Pieces"));
+        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\n", PieceLines("Pieces"));
         Run("touch -1.6 -3.5", "release");
         var l = Piece(0);
         Assert.True(Field<GameObject>(l, "reverse").activeSelf);
@@ -229,7 +230,7 @@ public class PuzzleTests : TestKit
         Move(S1, "1 0");   // YELLOW over the star: ORANGE
         Assert.Equal((int)AppValue.Color.ORANGE, Field<int>(pallet, "colorNum"));
         Move(S0, "0 0");   // BLUE: the board is full
-        Assert.Equal("", Look("Pieces"));
+        Assert.Equal("", PieceLines("Pieces"));
         Assert.True(Pazzle.Instance.playFlag);
         Assert.DoesNotContain("CLEAR!", Look("Pazzle UI"));
         Assert.Contains("TalkLB: \"★マークの色がちがうみたい", Look("Talk"));
@@ -336,7 +337,7 @@ public class PuzzleTests : TestKit
         Run("wait 2");
         Assert.True(Pazzle.Instance.playFlag);
         Assert.Contains("StageLB: \"コース 1 EASY  2\"", Look("Pazzle UI"));
-        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\nPieces/1: PIECE at 0 -3.5\n", Look("Pieces"));
+        Assert.Equal("Pieces/0: PIECE at -1.6 -3.5\nPieces/1: PIECE at 0 -3.5\n", PieceLines("Pieces"));
     }
 
     [Fact]
@@ -345,7 +346,7 @@ public class PuzzleTests : TestKit
         FirstStage();
         Run("tap Stage/Btns/Retry");
         Move(S0, "0 0");
-        Assert.Equal("", Look("Moved"));
+        Assert.Equal("", PieceLines("Moved"));
     }
 
     [Fact]
@@ -383,6 +384,9 @@ public class PuzzleTests : TestKit
     static PazzlePallet Pallet() { return Field<PazzlePallet[]>(Frame(), "pallets")[0]; }
 
     static PazzlePiece Piece(int i) { return Field<PazzlePiece[]>(Pazzle.Instance, "pieces")[i]; }
+
+    /// <summary>The pieces' own lines of `look NAME`, without their blocks.</summary>
+    string PieceLines(string name) { return string.Concat(Regex.Matches(Look(name), @".*: PIECE at .*\n")); }
 
     // the solving moves of the four layouts (StageScenes.cs), up to the clear screen
     void SolveA() { Move(S0, "0 0"); Move(S0, "0 1"); Run("wait 2"); }
