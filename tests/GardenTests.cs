@@ -24,8 +24,8 @@ public class GardenTests : TestKit
     void ClearFirstStage()
     {
         PlayFirstStage();
-        Run("touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3",
-            "tap Next", "tap Next", "tap Clear/Btns/NextStage", "wait 2", "tap Stage/Btns/Back", "tap Stage/Back");
+        SolveFirstStage();
+        Run("tap Next", "tap Next", "tap Clear/Btns/NextStage", "wait 2", "tap Stage/Btns/Back", "tap Stage/Back");
     }
 
     /// <summary>Closes the make-over page with edits made (from the top menu) and answers the save dialog.</summary>

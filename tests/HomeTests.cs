@@ -31,7 +31,7 @@ public class HomeTests : TestKit
         Boot();
         Run("tap Title");
         PlayFirstStage();
-        Run("touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3");
+        SolveFirstStage();
     }
 
     void BoxTutorial()
@@ -323,7 +323,7 @@ public class HomeTests : TestKit
         Assert.Equal("", Run("look Tutorial"));
         // a replay of the only stage cleared pays its clear coins, not the gift again
         Run("wait 2", "tap Stage/Btns/Back", "wait 1", "tap Easy1", "wait 2");
-        Run("touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3");
+        SolveFirstStage();
         Assert.Equal("", Run("look Tutorial"));
         Assert.Contains("Clear/Coin/CoinLB: \"+10\"", Run("look Clear"));
         Assert.Equal(1020, App.Coins);

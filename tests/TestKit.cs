@@ -62,6 +62,9 @@ public abstract class TestKit : IDisposable
         Run("tap Course1", "tap Easy1", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Next", "tap HowTo/Bottom/Close", "wait 2");
     }
 
+    /// <summary>Solves course 1 easy 1 in play (a domino on each row) and waits for the clear.</summary>
+    protected void SolveFirstStage() { Run("touch -1.6 -3.5", "drag 0 0", "release", "touch -1.6 -3.5", "drag 0 1", "release", "wait 3"); }
+
     public void Dispose()
     {
         try { Directory.Delete(Data, true); } catch (IOException) { }
