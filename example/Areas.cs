@@ -127,6 +127,7 @@ public static class Areas
 
         var courseClear = Obj("CourseClear", ui.transform, active: false);
         var complete = Label("Complete", courseClear.transform, "COMPLETE", 0, 200);
+        complete.transform.setScaleXY(0f);   // the start state StageClear animates from (and OnDisable restores)
         Add<StageClear>(courseClear, "clear", complete.transform, "stage", Sprite("CourseSP", courseClear.transform, "top_stage1"),
             "back", Sprite("CourseBack", courseClear.transform, "common_black"), "particle", Particle("Fireworks", courseClear.transform));
 

@@ -385,11 +385,10 @@ public class AppValue : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Random.Range(0,100) with ints yields 0 to 99, and the comparison is inclusive. A value of 30
-	/// therefore succeeds on 31 of 100 draws.
+	/// Random.Range(0,100) with ints yields 0 to 99, so a value of 30 succeeds on 30 of 100 draws.
 	/// </summary>
 	public bool GetPazzleBonusRetry(int num){
-		return (Random.Range(0,100)) <= PAZZLE_BONUS_RETRY_PERCENT[num];
+		return (Random.Range(0,100)) < PAZZLE_BONUS_RETRY_PERCENT[num];
 	}
 
 	/// <summary>

@@ -36,6 +36,7 @@ public class Box : MonoBehaviour
     private void OnEnable()
     {
         select01.isEnabled = AppManager.Instance.ConfirmCoin(AppValue.Instance.COIN_BOXOPEN);
+        select10.isEnabled = AppManager.Instance.ConfirmCoin(AppValue.Instance.COIN_BOXOPEN * 10);
     }
 
     /// <summary>
@@ -50,6 +51,7 @@ public class Box : MonoBehaviour
         }
 
         select01.isEnabled = AppManager.Instance.ConfirmCoin(AppValue.Instance.COIN_BOXOPEN);
+        select10.isEnabled = AppManager.Instance.ConfirmCoin(AppValue.Instance.COIN_BOXOPEN * 10);
 
         // The ten-box button is only visible on the selection screen, so closing from there leaves
         // the shop. Otherwise it drops the curtain and goes back to selection.
@@ -115,7 +117,8 @@ public class Box : MonoBehaviour
         closeBtn.isEnabled = false;
         select01BtnObj.SetActive(false);
         select10BtnObj.SetActive(false);
-        // No coins are removed on this path.
+        // Ten boxes cost ten times the one-box price.
+        AppManager.Instance.RemoveCoin(boxCoin * 10);
         curtain.DOLocalMoveY(650, 0.75f)
             .OnStart(()=> {
                 OnReset10Box();

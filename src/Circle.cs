@@ -115,7 +115,7 @@ public class Circle : TouchAction {
     // 外部利用メソッド
     //============================
     public void setRotateTarget( Transform target , Vector2 point ){
-        
+        targetTrans = target;
         transform.position = target.position;
         // The target is parented to the handle so it follows the handle's moves.
         targetTrans.parent = transform;

@@ -56,6 +56,8 @@ public class ItemStoryList : MonoBehaviour
             {
                 itemSPs[a].spriteName = AppValue.Instance.GetItemSpriteName(itemIDs[a]);
                 numLBs[a].text = itemCounts[a].ToString();
+                // 前回までに付いたチェックは数え直す
+                if (checks[a].activeSelf) { clearCount++; }
             }
             else
             {

@@ -577,6 +577,10 @@ public class MakeOver : MonoBehaviour
 	{
 		OnMenu (MakeMenu.Put);
 		headerLB.text = AppValue.Instance.MAKEOVER_PUT;
+		// No place, rock or not, takes a tap until an item is selected.
+		for (int i = 0; i < places.Length; i++) {
+			places [i].isEnable (false);
+		}
 	}
 	public void OnCopy()
 	{

@@ -426,6 +426,7 @@ public class Pazzle : MonoBehaviour {
     public void OnResetPiece() {
         piece = null;
         moveOKFlag = false;
+        rotateOKFlag = false;
         for(int i = 0; i < pieces.Length;i++) {
             pieces[i].transform.parent = pieceTrans;
             pieces[i].transform.SetSiblingIndex(i);

@@ -454,6 +454,7 @@ public class PazzleManager : MonoBehaviour {
     public void resetPiece() {
         this.piece = null;
         this.moveFlag = false;
+        this.rotateFlag = false;
         for (int i = 0; i < this.pieces.Length; i++) {
             this.pieces[i].transform.parent = this.pieceTrans;
             // Sibling order is restored to array order so slot i and piece i match again.

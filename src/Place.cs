@@ -56,6 +56,7 @@ public class Place : MonoBehaviour {
     }
 
     public void removeRock() {
+        itemID = 0;
         confirmItem();
         placeBtn.defaultColor = Color.white;
         placeBtn.isEnabled = false;

@@ -84,13 +84,13 @@ public class SPArray {
     #region デバッグメソッド
 
     public void ALLAnLock() {
-        // Sets clearCount to the number of levels, but clearing stages below does not add to this
-        // counter.
-        clearCount = stage.Length;
+        // Every stage of every level ends cleared, so clearCount counts each of them.
+        clearCount = 0;
         for ( int i = 0; i < anlockLv.Length; i++ ) {
             anlockLv[ i ] = true;
             for ( int j = 0; j < stage[ i ].anlockStage.Length; j++ ) {
                 stage[ i ].clear( j );
+                clearCount++;
             }
         }
     }

@@ -41,12 +41,13 @@ public class StageClear : MonoBehaviour {
 	}
 
 	private IEnumerator show(){
-		var seq = DOTween.Sequence();
-
 		// The BGM pause and complete sound wait 0.25 s after enabling.
 		yield return new WaitForSeconds(0.25f);
 		Sound.instance.PauseBgm();
 		Sound.instance.COMP_SE();
+
+		// The sequence is made after the wait, so it starts with its tweens in place.
+		var seq = DOTween.Sequence();
 
 		//DoTweenの内容はざっくり
 		//黒背景フェードイン

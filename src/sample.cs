@@ -55,7 +55,8 @@ public class sample : MonoBehaviour {
 	/// 回転完了
 	/// </summary>
 	public void Up() {
-
+		reverseFlag = false;
+		rollFlag = false;
 	}
 
 	/// <summary>
@@ -63,8 +64,8 @@ public class sample : MonoBehaviour {
 	/// </summary>
 	public void Press(Vector2 vec) {
 
-		// Once a reverse or roll has started, further presses are ignored until the flag is
-		// cleared.
+		// Once a reverse or roll has started, further presses are ignored until Up clears the
+		// flag.
 		if(reverseFlag) {
 			return;
 		}
@@ -72,6 +73,11 @@ public class sample : MonoBehaviour {
 		if(rollFlag) {
 			return;
 		}
+
+		// スワイプの角度・距離・軸
+		rotate = Mathf.Atan2(vec.y, vec.x) * Mathf.Rad2Deg;
+		distance = vec.magnitude;
+		xFlag = Mathf.Abs(vec.x) >= Mathf.Abs(vec.y);
 
 		// 60°より大きく動かしたら
 		if(Mathf.Abs(Mathf.DeltaAngle(rotate, fixRotate)) > 60) {

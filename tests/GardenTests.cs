@@ -71,6 +71,7 @@ public class GardenTests : TestKit
     {
         Home(3000);
         Run("tap BoxOpen", "tap Select10", "wait 2");
+        Assert.Equal(1000, Coins);
         var boxes = Look("Box10");
         Assert.Equal(10, Count(boxes, "sprite box_open"));
         Assert.Equal(10, Items.Sum(s => s.owned));
@@ -90,7 +91,7 @@ public class GardenTests : TestKit
         Run("tap Box/Close");
         var choice = Look("Pages/Box");
         Assert.Contains("Select01/LB: \"1 BOX        200\"", choice);
-        Assert.Contains("Select10: [button]", choice);
+        Assert.Contains("Select10: [button, disabled]", choice);   // 100 coins: not ten boxes
         Assert.DoesNotContain("Box10", choice);
         Run("tap Box/Close");
         Assert.Contains("no such object", Look("Pages/Box"));
@@ -218,6 +219,8 @@ public class GardenTests : TestKit
         Assert.Equal(new[] { 2, 0 }, Field<int[]>(MakeOver.Instance, "placeDatasCopy").Take(2));
         Assert.Contains("refused", Run("tap Rock0/Rock0Btn"));
         Assert.Contains("no such object", Look("Contents/Rock"));
+        Run("tap MakeOver/Close", "tap MakeOver/Close", "tap Menu/Put");   // back in Put with no item selected
+        Assert.Contains("refused", Run("tap Rock0/Rock0Btn"));
     }
 
     [Fact]

@@ -193,7 +193,8 @@ public class PuzzleTests : TestKit
         Assert.True(Pazzle.Instance.playFlag);   // (0,0) (-1,0): on the cells, (1,0) still empty
         Run("touch 4 2", "release");   // elsewhere: the ring goes
         Assert.False(Field<GameObject>(domino, "ring").activeSelf);
-        Run("tap Reset");
+        Run("touch 0 0", "release", "touch 1 1", "drag -1.2 0.9", "release");   // turned again and still selected
+        Run("tap Reset", "touch 4 2", "drag 4 3", "release");   // a drag on nothing after the reset turns nothing
         Assert.Equal(0f, Mathf.DeltaAngle(domino.transform.eulerAngles.z, 0), 3);
         Move(S0, "-1 1");
         Move(S0, "0 0");
@@ -361,7 +362,9 @@ public class PuzzleTests : TestKit
         SolveC(); Next();
         SolveD(); Next();
         int coins = AppManager.Instance.Coins;
-        SolveA();
+        Move(S0, "0 0"); Move(S0, "0 1");
+        Assert.Equal("UI Root/Pazzle UI/CourseClear/CourseBack: sprite common_black\n", Run("wait 0.5", "look CourseClear"));   // the back fades in first
+        Run("wait 1.5");
         Assert.Contains("CourseClear/Complete: \"COMPLETE\"", Look("Pazzle UI"));
         Assert.Equal(coins + 50, AppManager.Instance.Coins);
         Assert.Contains("CoinFrame/CoinLB: \"" + (coins + 50) + "\"", Look("CoinLB"));

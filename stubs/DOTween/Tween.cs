@@ -126,6 +126,7 @@ namespace DG.Tweening
 
         Sequence Insert(float time, Tween t)
         {
+            if (started) { Debug.LogError("A sequence that has started takes no more tweens"); return this; }
             DOTween.Remove(t);
             t.owner = this;
             if (t.loops < 0) t.loops = 1;
@@ -135,8 +136,6 @@ namespace DG.Tweening
             duration = Math.Max(duration, time + t.delay + t.duration * Math.Max(t.loops, 1));
             return this;
         }
-
-        internal bool Empty { get { return items.Count == 0; } }
 
         internal override void Startup() { }
 
@@ -186,7 +185,6 @@ namespace DG.Tweening
             foreach (Tween t in tweens.ToArray())
             {
                 if (!t.alive || !t.playing || t.owner != null) continue;
-                if (t is Sequence s && s.Empty) continue; // a sequence waits for its first tween
                 t.Update(Time.deltaTime);
             }
             tweens.RemoveAll(t => !t.alive);
