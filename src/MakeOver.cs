@@ -95,11 +95,11 @@ public class MakeOver : MonoBehaviour
 		Instance = this;
 
 		if (PlayerPrefs.HasKey (PLAYER_PLACEDATA)) {
-			placeDatas = PlayerPrefsX.GetIntArray ("PLAYER_PLACEDATA");
+			placeDatas = PlayerPrefsX.GetIntArray (PLAYER_PLACEDATA);
 		}
 
 		if (PlayerPrefs.HasKey (PLAYER_ITEMTYPECOUNT)) {
-			itemTypeCount = PlayerPrefsX.GetIntArray ("PLAYER_ITEMTYPECOUNT");
+			itemTypeCount = PlayerPrefsX.GetIntArray (PLAYER_ITEMTYPECOUNT);
 		}
 		// The working copy is taken after any stored layout is loaded, so edits start from the
 		// saved state rather than the inspector defaults.
@@ -109,8 +109,7 @@ public class MakeOver : MonoBehaviour
 		if (SaveData.ContainsKey (PLAYER_ITEMDATA)) {
 			Debug.Log ("読み込み : JsonItemDatas");
 
-			ItemStatus itemStatus = SaveData.GetClass<ItemStatus> (PLAYER_ITEMDATA, null);
-			this.itemStatus = itemStatus.itemStateArray;
+			this.itemStatus = SaveData.GetClass<ItemStatus> (PLAYER_ITEMDATA, null).itemStateArray;
 			itemStatusCopy = CopyUtil.DeepCopy (this.itemStatus);
 		} else {
 			Debug.Log ("初読み込み : DefaultValue");
@@ -233,7 +232,7 @@ public class MakeOver : MonoBehaviour
 		placeDatas [selectPlaceID] = 0;
 		placeDatasCopy [selectPlaceID] = 0;
 
-		pick.OnActive (((UnityEngine.Object)places [selectPlaceID]).name == "PlaceObjBig", places [selectPlaceID].transform.position);
+		pick.OnActive (places [selectPlaceID].name == "PlaceObjBig", places [selectPlaceID].transform.position);
 
 		PlayerPrefsX.SetIntArray (PLAYER_PLACEDATA, placeDatas);
 		PlayerPrefs.Save();
