@@ -41,7 +41,7 @@ public class HowTo5 : MonoBehaviour {
 
 	private void HowTo() {
 		if (seq != null) {
-			seq.Play<Sequence>();
+			seq.Play();
 		} else {
 			seq = DOTween.Sequence();
 			

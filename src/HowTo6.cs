@@ -35,7 +35,7 @@ public class HowTo6 : MonoBehaviour {
 
 	private void HowTo() {
 		if (seq != null) {
-			seq.Play<Sequence>();
+			seq.Play();
 		} else {
 			seq = DOTween.Sequence();
 			

@@ -29,7 +29,7 @@ public class HowTo7 : MonoBehaviour {
 
 	private void HowTo() {
 		if (seq != null) {
-			seq.Play<Sequence>();
+			seq.Play();
 		} else {
 			seq = DOTween.Sequence();
 			

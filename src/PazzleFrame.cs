@@ -239,7 +239,7 @@ public class PazzleFrame : MonoBehaviour {
             colliders = Physics2D.OverlapPointAll(this.frameTrans[this.count].position, this.pieceMaskNum);
             foreach (var c in colliders) {
                 if (c) {
-                    var hint = Instantiate(this.hintBlockPrefab) as GameObject;
+                    var hint = Instantiate(this.hintBlockPrefab);
                     hint.name = "Block_Hint";
                     hint.transform.position = this.frameTrans[this.count].position;
                     // colorNum 0 copies the colour of the piece's first block sprite instead of a

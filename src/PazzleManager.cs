@@ -215,7 +215,7 @@ public class PazzleManager : MonoBehaviour {
         for (int i = 0; i < this.pieceTrans.childCount; i++) {
             // Waiting piece i is placed on slot i of selectTrans, so selectTrans needs at least as
             // many children as pieceTrans.
-            Vector2 v = (Vector2)this.selectTrans.GetChild(i).position;
+            Vector2 v = this.selectTrans.GetChild(i).position;
             this.pieceTrans.GetChild(i).position = v;
         }
         this.StartCoroutine ("PazzleStart");
@@ -443,7 +443,7 @@ public class PazzleManager : MonoBehaviour {
     private void SortPiece(int from, int to) {
         // to is exclusive; each piece tweens to the slot of its current sibling index.
         for (int i = from; i < to; i++) {
-            Vector2 v = (Vector2)this.selectTrans.GetChild(i).position;
+            Vector2 v = this.selectTrans.GetChild(i).position;
             this.pieceTrans.GetChild(i).DOMove(v, 0.1f);
         }
     }
