@@ -122,11 +122,11 @@ public class Tutorial : MonoBehaviour {
 	/// A null target means a "next" step: the next button takes the tap and the finger is hidden.
 	/// Otherwise the finger sits on tutoBtns[count], so count must be set before this is called.
 	/// </summary>
-	void MoveFinger(Transform vec) {
+	void MoveFinger(Transform target) {
 		Finger.setScaleXY(0f);
 		Balloon.setScaleXY(0f);
 			
-		if (vec == null) {
+		if (target == null) {
 			tapButtonName = nextBtn.name;
 			nextBtn.SetActive(true);
 			Finger.gameObject.SetActive(false);
@@ -134,7 +134,7 @@ public class Tutorial : MonoBehaviour {
 		else {
 			tapButtonName = tutoBtns[count].name;
 			Finger.gameObject.SetActive(true);
-			Finger.setPositionXY(vec.position);
+			Finger.setPositionXY(target.position);
 		}
 	
 		// Balloon pops in first, then the finger, each after a 0.5 s delay.
@@ -469,12 +469,12 @@ public class Tutorial : MonoBehaviour {
 				break;
 				
 			case 4 :
-				// waitFlag blocks all taps until Test runs 1.25 s later, covering the box-open
+				// waitFlag blocks all taps until BoxOpenWaitEnd runs 1.25 s later, covering the box-open
 				// animation.
 				waitFlag = true;
 				Balloon.gameObject.SetActive(false);
 				Box.Instance.select01.isEnabled = false;
-				Invoke("Test", 1.25f);
+				Invoke("BoxOpenWaitEnd", 1.25f);
 				break;
 			
 			case 5 :
@@ -504,7 +504,7 @@ public class Tutorial : MonoBehaviour {
 	/// <summary>
 	/// Called by name through Invoke; renaming it breaks step 4.
 	/// </summary>
-	void Test() {
+	void BoxOpenWaitEnd() {
 		waitFlag = false;
 		Balloon.gameObject.SetActive(true);
 		Box.Instance.SetBoxItemData();
@@ -595,10 +595,10 @@ public class Tutorial : MonoBehaviour {
 				// during the closing animation.
 				PlayerPrefs.SetInt(ROCK_TUTORIAL, 0);
 				PlayerPrefs.Save();
-				// Taps stay blocked until the character's exit tween completes; Test2 advances
+				// Taps stay blocked until the character's exit tween completes; RockTutoThanks advances
 				// step 3 itself after 2 s.
 				waitFlag = true;
-				Invoke("Test2", 2f);
+				Invoke("RockTutoThanks", 2f);
 				Balloon.gameObject.SetActive(false);
 				break;
 
@@ -622,7 +622,7 @@ public class Tutorial : MonoBehaviour {
 		count++;
 	}
 
-	void Test2() {
+	void RockTutoThanks() {
 		balloon.SetActive(true);
 		characterLB.text = "ありがとう！\n他の岩もこわして\nくれるとうれしいな！\nじゃあね！";
 		RockTutoNext();
