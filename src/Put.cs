@@ -137,9 +137,7 @@ public class Put : MonoBehaviour {
 	/// </summary>
 	void OnTabMoveFinish(){
 
-		string num = tabCenters [tabNum].centeredObject.name;
-
-		tempPage = int.Parse (num);
+		tempPage = int.Parse (tabCenters [tabNum].centeredObject.name);
 
 		pageLB.text = (tempPage + 1).ToString ();
 	
