@@ -1,4 +1,4 @@
-// The garden (Issue 6: boxes, make-over, rocks), stories (Issue 7) and challenges (Issue 8), played through the
+// The garden (boxes, make-over, rocks), stories and challenges, played through the
 // example's Game scene with typed commands.
 using System;
 using System.Linq;
@@ -42,7 +42,7 @@ public class GardenTests : TestKit
     static int Count(string text, string part) { return Regex.Matches(text, Regex.Escape(part)).Count; }
     ItemState[] Items { get { return Field<ItemState[]>(MakeOver.Instance, "itemStatus"); } }
 
-    // ---------------- Issue 6: boxes ----------------
+    // ---------------- boxes ----------------
 
     [Fact]
     public void OneBoxTakesItsPriceAndGivesAnItem()
@@ -101,7 +101,7 @@ public class GardenTests : TestKit
         Assert.Equal(100, Coins);
     }
 
-    // ---------------- Issue 6: make-over ----------------
+    // ---------------- make-over ----------------
 
     [Fact]
     public void PutAnItemLowersItsCountAndSavingKeepsIt()
@@ -246,7 +246,7 @@ public class GardenTests : TestKit
         Assert.Contains("no such object", Look("MakeOver/Help"));
     }
 
-    // ---------------- Issue 6: rocks ----------------
+    // ---------------- rocks ----------------
 
     [Fact]
     public void BreakARockForCoinsThePickPlaysAndThePlaceStaysFree()
@@ -318,7 +318,7 @@ public class GardenTests : TestKit
         Assert.Contains("Movie: [button]", Look("Contents/Rock"));
     }
 
-    // ---------------- Issue 7: stories ----------------
+    // ---------------- stories ----------------
 
     [Fact]
     public void ACourseClearOpensItsStoryWhichIsReadLineByLineOnce()
@@ -399,7 +399,7 @@ public class GardenTests : TestKit
         Assert.False(HomeBadge("Story"));
     }
 
-    // ---------------- Issue 8: challenges ----------------
+    // ---------------- challenges ----------------
 
     [Fact]
     public void AReachedChallengePaysItsRewardOnce()

@@ -40,7 +40,7 @@ public class HomeTests : TestKit
             "tap Box/Close", "tap Box/Close");
     }
 
-    // ---------------- issue 3 ----------------
+    // ---------------- home ----------------
 
     [Fact]
     public void Start_TitleThenLoadingThenPuzzleTutorial()
@@ -286,7 +286,7 @@ public class HomeTests : TestKit
         Assert.Contains("X1125 : Y2436", Run("tap Setting", "look ScreenSize"));
     }
 
-    // ---------------- issue 10: tutorials ----------------
+    // ---------------- tutorials ----------------
 
     [Fact]
     public void PuzzleTutorial_LeadsToCourse1Easy1AndOtherButtonsDoNothing()

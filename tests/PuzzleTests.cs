@@ -1,4 +1,4 @@
-// The puzzle as a player plays it (issues 5 and 9): choosing a stage, moving, turning and flipping pieces, colours, hints,
+// The puzzle as a player plays it: choosing a stage, moving, turning and flipping pieces, colours, hints,
 // clearing, unlocking levels and the clear bonus. Stage layouts and their solving moves: example/StageScenes.cs.
 using System.Text.RegularExpressions;
 using UnityEngine;
